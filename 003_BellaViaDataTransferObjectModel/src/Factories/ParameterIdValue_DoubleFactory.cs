@@ -1,0 +1,25 @@
+namespace BellaVia.Data.Transfer.ObjectModel.Factories {
+    using System;
+    using System.Runtime.Serialization;
+    using BellaVia.Data.Transfer.Interfaces;
+    using BellaVia.Data.Transfer.ObjectModel;
+    
+    
+    public class ParameterIdValue_DoubleFactory : IDtoFactory {
+        
+        /// <summary>
+        /// Ignores dtoGuid and always restores a ParameterIdValue_Double with a default
+        /// StreamingContext.
+        /// </summary>
+        public DtoBase Create(System.Guid dtoGuid, System.Runtime.Serialization.SerializationInfo info) {
+            return new ParameterIdValue_Double(info, new System.Runtime.Serialization.StreamingContext());
+        }
+        
+        /// <summary>
+        /// Ignores dtoGuid; returns a default ParameterIdValue_Double.
+        /// </summary>
+        public DtoBase Create(System.Guid dtoGuid) {
+            return new ParameterIdValue_Double();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace BellaVia.Data.Transfer.ObjectModel.Factories
+{
+    /// <summary>
+    /// Builds a TransformatorFTMS1356 from saved data or empty; the Guid argument is ignored.
+    /// </summary>
+    public class TransformatorFTMS1356Factory : IDtoFactory
+    {
+        public DtoBase Create(Guid dtoGuid, SerializationInfo info)
+        {
+            return new TransformatorFTMS1356(info, new StreamingContext());
+        }
+
+        public DtoBase Create(Guid dtoGuid)
+        {
+            return new TransformatorFTMS1356();
+        }
+    }
+}

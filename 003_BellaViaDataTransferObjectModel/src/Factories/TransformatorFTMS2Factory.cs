@@ -1,0 +1,21 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace BellaVia.Data.Transfer.ObjectModel.Factories
+{
+    /// <summary>
+    /// Builds a TransformatorFTMS2 from saved data or empty; the Guid argument is ignored.
+    /// </summary>
+    public class TransformatorFTMS2Factory : IDtoFactory
+    {
+        public DtoBase Create(Guid dtoGuid, SerializationInfo info)
+        {
+            return new TransformatorFTMS2(info, new StreamingContext());
+        }
+
+        public DtoBase Create(Guid dtoGuid)
+        {
+            return new TransformatorFTMS2();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace BellaVia.Data.Transfer.ObjectModel.Factories
+{
+    /// <summary>
+    /// Builds a TransformatorLIFT2 from saved data or empty; the Guid argument is ignored.
+    /// </summary>
+    public class TransformatorLIFT2Factory : IDtoFactory
+    {
+        public DtoBase Create(Guid dtoGuid, SerializationInfo info)
+        {
+            return new TransformatorLIFT2(info, new StreamingContext());
+        }
+
+        public DtoBase Create(Guid dtoGuid)
+        {
+            return new TransformatorLIFT2();
+        }
+    }
+}

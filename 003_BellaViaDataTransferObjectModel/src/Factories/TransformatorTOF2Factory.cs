@@ -1,0 +1,40 @@
+using System;
+using System.Runtime.Serialization;
+using BellaVia.Data.Transfer;
+using BellaVia.Data.Transfer.ObjectModel;
+
+namespace BellaVia.Data.Transfer.ObjectModel.Factories
+{
+	/// <summary>
+	/// Summary description for TransformatorTOF2Factory.
+	/// </summary>
+	public class TransformatorTOF2Factory : IDtoFactory
+	{
+		#region Implementation of IDtoFactory
+		/// <summary>
+		/// Creates an instance of a 'TransformatorTOF2' object
+		/// </summary>
+		/// <param name="dtoGuid">Type guid of the DTO to instantiate</param>
+		/// <param name="info">Serialization info</param>
+		/// <returns></returns>
+		public DtoBase Create (Guid dtoGuid, SerializationInfo info)
+		{
+			// The context is always a fresh, empty StreamingContext, and the guid argument is
+			// ignored.
+			return new TransformatorTOF2(info, new StreamingContext());	
+		}
+		
+		/// <summary>
+		/// Creates a new instance of a 'TransformatorTOF2'
+		/// </summary>
+		/// <param name="dtoGuid">Type guid of the DTO to instantiate</param>
+		/// <returns></returns>
+		public DtoBase Create (Guid dtoGuid)
+		{
+			// Returns an empty instance with default field values.
+			return new TransformatorTOF2();
+		}
+	
+		#endregion
+	}
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Runtime.Serialization;
+using BellaVia.Data.Transfer;
+using BellaVia.Data.Transfer.ObjectModel;
+
+namespace BellaVia.Data.Transfer.ObjectModel.Factories
+{
+	/// <summary>
+	/// Summary description for TransformatorTOFFactory.
+	/// </summary>
+	public class TransformatorTOFFactory : IDtoFactory
+	{
+		#region Implementation of IDtoFactory
+		/// <summary>
+		/// Creates an instance of a 'TransformatorTOF' object
+		/// </summary>
+		/// <param name="dtoGuid">Type guid of the DTO to instantiate</param>
+		/// <param name="info">Serialization info</param>
+		/// <returns></returns>
+		public DtoBase Create (Guid dtoGuid, SerializationInfo info)
+		{
+			
+			// The context is always a fresh, empty StreamingContext, and the guid argument is not
+			// checked.
+			return new TransformatorTOF(info, new StreamingContext());	
+		}
+		
+		/// <summary>
+		/// Creates a new instance of a 'TransformatorTOF'
+		/// </summary>
+		/// <param name="dtoGuid">Type guid of the DTO to instantiate</param>
+		/// <returns></returns>
+		public DtoBase Create (Guid dtoGuid)
+		{
+			// Returns an empty instance with TimeBase and TimeDelay at 0.
+			return new TransformatorTOF();
+		}
+	
+		#endregion
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+
+using BellaVia.Data;
+
+
+namespace BellaVia.Data.Access.StorageManagement {
+  /// <summary>
+  /// Placeholder schema reported for old-layout MS raw data, which carries no real schema.
+  /// </summary>
+  class DummySchemaMs : ISchemaBase {
+    public String Description {
+      get { return "MS dummy schema"; }
+    }
+
+    public Guid SchemaGuid {
+      get {
+        return new Guid("1182af04-e6f4-4006-9605-2762abe290fc");
+      }
+    }
+  }
+}
