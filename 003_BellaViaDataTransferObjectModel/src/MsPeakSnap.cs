@@ -4,7 +4,6 @@ namespace BellaVia.Data.Transfer.ObjectModel {
     using System.Runtime.Serialization;
     using System.Security.Permissions;
     using System.Xml.Serialization;
-    using BellaVia.Data.Transfer.Interfaces;
     using BellaVia.Data.Transfer.ObjectModel;
     
     

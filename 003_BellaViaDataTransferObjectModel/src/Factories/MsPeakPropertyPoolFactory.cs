@@ -1,7 +1,6 @@
 namespace BellaVia.Data.Transfer.ObjectModel.Factories {
     using System;
     using System.Runtime.Serialization;
-    using BellaVia.Data.Transfer.Interfaces;
     using BellaVia.Data.Transfer.ObjectModel;
     
     

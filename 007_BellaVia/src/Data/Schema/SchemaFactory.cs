@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BellaVia.Data.Access.StorageManagement;
-using BellaVia.Data.Transfer.Interfaces;
-using BellaVia.Data.Transfer.Objects;
 using Common.Logging;
 
 namespace BellaVia.Data.Schema

@@ -1,4 +1,3 @@
-using BellaVia.Data.Transfer.Dto;
 using BellaVia.Data.Transfer;
 using BellaVia.Data.Transfer.ObjectModel;
 

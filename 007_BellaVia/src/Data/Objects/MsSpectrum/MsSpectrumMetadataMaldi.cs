@@ -1,5 +1,4 @@
 using System;
-using BellaVia.Data.Transfer.Dto;
 using BellaVia.Data.Transfer;
 using BellaVia.Data.Transfer.ObjectModel;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BellaVia.Data.Transfer.ObjectModel;
-using BellaVia.Data.Transfer.Interfaces;
 
 
 namespace BELLAVIA.AIDA.MINOS.d
