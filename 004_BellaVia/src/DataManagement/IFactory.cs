@@ -2,6 +2,7 @@ using System.Runtime.InteropServices;
 using BellaVia.Data;
 using BellaVia.Data.Access.StorageManagement;
 using BellaVia.Storage;
+using IDataSourceFactory = BellaVia.Storage.IDataSourceFactory;
 
 namespace BellaVia.DataManagement
 {

@@ -111,6 +111,10 @@ InternalFooter = 0xCF20,
     None,
     AcqSandbox,
     ResultSandbox,
+    Normal,
+    Frozen,
+    TipSandbox,
+    XmlExtern,
 
   }
 

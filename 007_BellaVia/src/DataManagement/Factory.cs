@@ -7,6 +7,7 @@ using BellaVia.Data.Access.StorageManagement;
 using BellaVia.Data.Access.StorageManagement.Storage;
 using BellaVia.Data.Access.StorageManagement.Filesystem;
 using BellaVia.Storage;
+using IDataSourceFactory = BellaVia.Storage.IDataSourceFactory;
 using BellaVia.Data.Schema;
 
 namespace BellaVia.DataManagement  {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using BellaVia.Data.Transfer;
+using BellaVia.DataManagement.Formatter;
 
 namespace BellaVia.DataManagement
 {

@@ -6,7 +6,7 @@ namespace BellaVia.Storage
 	/// <Summary>
 	/// Represents information about program that created and uses projects with plug-ins developed using the SDK.
 	/// </Summary>
-	public class DataSource : BellaVia.DataManagement.Interfaces.IDataSource
+	public class DataSource : BellaVia.Storage.IDataSource
 	{
 		#region Construction
 		/// <Summary>

@@ -67,7 +67,7 @@ namespace BellaVia.Storage
 			}
 		}
 
-		public static void ReadCookie(string fileName, Guid projectGuid)
+		public static void ReadCookie(string fileName, out Guid projectGuid)
 		{
 			if(!File.Exists(fileName))
 			{

@@ -260,13 +260,13 @@ namespace BellaVia.Storage {
 			}
 
 			bool isReadOnly = IsReadOnly();
-			if (!(SandboxModeValue.Read == mode || SandboxModeValue.Write == mode)) {
+			if (!(SandboxModeValue.ReadOnly == mode || SandboxModeValue.ReadWrite == mode)) {
 				string errMsg = string.Format(Properties.Resources.ResPrj_InvalidSandboxMode, mode);
 				m_Log.Error(errMsg);
 				throw new ArgumentException(errMsg);
 			}
 
-			if (isReadOnly && SandboxModeValue.Write == mode) {
+			if (isReadOnly && SandboxModeValue.ReadWrite == mode) {
 				string errMsg = string.Format(Properties.Resources.ResPrj_InvalidSandboxModeReadOnly, sandboxGuid);
 				m_Log.Error(errMsg);
 				throw new ArgumentException(errMsg);
@@ -274,7 +274,7 @@ namespace BellaVia.Storage {
 
 			// Write access is refused for a sandbox that has a checkpoint; that sandbox stays
 			// read-only.
-			if (SandboxModeValue.Write == mode && m_srSandboxProjectDb.Get.SandboxHasCheckpoint(sandboxGuid)) {
+			if (SandboxModeValue.ReadWrite == mode && m_srSandboxProjectDb.Get.SandboxHasCheckpoint(sandboxGuid)) {
 				string errMsg = string.Format(Properties.Resources.ResPrj_SandboxWriteFailedCheckpoint,
 											  m_ProjectGuid, sandboxGuid);
 				m_Log.Error(errMsg);
@@ -323,6 +323,21 @@ namespace BellaVia.Storage {
 			return m_ProjectDb.GetSandboxes();
 		}
 
+		public IList<Guid> GetSandboxes(string metaInfoName, string metaInfoValue) {
+			List<Guid> result = new List<Guid>();
+			if (!HasMetadataString(metaInfoName)) {
+				return result;
+			}
+			long id = GetMetadataStringId(metaInfoName);
+			foreach (KeyValuePair<Guid, IMetadata> kvp in GetSandboxMetaInfo()) {
+				string value;
+				if (kvp.Value.StringEntries.TryGetValue(id, out value) && value == metaInfoValue) {
+					result.Add(kvp.Key);
+				}
+			}
+			return result;
+		}
+
 		public SandboxTypeValue GetSandboxType(Guid sandboxGuid) {
 			return m_srSandboxProjectDb.Get.GetSandboxType(sandboxGuid);
 		}
@@ -357,7 +372,7 @@ namespace BellaVia.Storage {
 				IDataSource data_source = m_ProjectDb.GetDataSource(kvp.Value);
 
 				ISandbox sandbox = new Sandbox(m_RepositoryGuid, m_RepositoryPath, m_ProjectGuid, m_ProjectSubdir, kvp.Key,
-					SandboxModeValue.Read, kvp.Value, data_source, m_srStreamMgr, m_srProjectLockHandling, m_srSandboxProjectDb);
+					SandboxModeValue.ReadOnly, kvp.Value, data_source, m_srStreamMgr, m_srProjectLockHandling, m_srSandboxProjectDb);
 				result.Add(sandbox, data_source);
 			}
 			return result;
@@ -519,7 +534,7 @@ namespace BellaVia.Storage {
 				// Any sandbox that cannot be opened for writing is skipped silently, for example
 				// one that has a checkpoint or one in a read-only project.
 				try {
-					using (ISandbox sandbox = OpenSandbox(sandboxGuid, SandboxModeValue.Write)) {
+					using (ISandbox sandbox = OpenSandbox(sandboxGuid, SandboxModeValue.ReadWrite)) {
 						long sandboxSize = sandbox.GetSandboxSize();
 						long shrinkableSize = sandbox.GetSandboxShrinkableSize();
 						// The share is shrinkable / (used + shrinkable): 200 shrinkable against
@@ -724,7 +739,7 @@ namespace BellaVia.Storage {
 
 			// The new sandbox is always handed back in Write mode.
 			return new Sandbox(m_RepositoryGuid, m_RepositoryPath, m_ProjectGuid, m_ProjectSubdir,
-							   newSandbox, SandboxModeValue.Write, dataSourceId,
+							   newSandbox, SandboxModeValue.ReadWrite, dataSourceId,
 							   m_ProjectDb.GetDataSource(dataSourceId),
 							   m_srStreamMgr, m_srProjectLockHandling, m_srSandboxProjectDb);
 		}
@@ -991,7 +1006,7 @@ namespace BellaVia.Storage {
 
 				// After the commits, the sandbox is opened read-only and shrunk to reclaim the
 				// space freed by the removed references.
-				using (ISandbox tmp = OpenSandbox(sandboxToDelete, SandboxModeValue.Read)) {
+				using (ISandbox tmp = OpenSandbox(sandboxToDelete, SandboxModeValue.ReadOnly)) {
 					tmp.Shrink();
 				}
 			} catch {

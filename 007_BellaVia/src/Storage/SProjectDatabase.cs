@@ -9,7 +9,6 @@ using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 
-using PowerCollections;
 using Common.Logging;
 
 using BellaVia.Data;

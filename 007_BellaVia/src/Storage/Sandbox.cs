@@ -238,7 +238,7 @@ namespace BellaVia.Storage
         #region General information about sandbox
 
         /// <summary>
-        /// Get the access mode of this sandbox. Normally either <see cref="BellaVia.Storage.SandboxModeValue.Readonly">Readonly</see> or <see cref="BellaVia.Storage.SandboxModeValue.ReadWrite">ReadWrite</see>.
+        /// Get the access mode of this sandbox. Normally either <see cref="BellaVia.Storage.SandboxModeValue.ReadOnly">Readonly</see> or <see cref="BellaVia.Storage.SandboxModeValue.ReadWrite">ReadWrite</see>.
         /// </summary>
         public SandboxModeValue Mode
         {
@@ -347,7 +347,7 @@ namespace BellaVia.Storage
                 throw ex;
             }
 
-            if (SandboxModeValue.Readonly == m_SandboxMode)
+            if (SandboxModeValue.ReadOnly == m_SandboxMode)
             {
                 string msg = string.Format(Properties.Resources.ResPrj_SandboxReadonly, m_SandboxGuid);
                 m_Log.Error(msg);
@@ -434,7 +434,7 @@ namespace BellaVia.Storage
         {
             // Without an explicit type, the Data blob is read, which is the type the single-writer
             // AddObject always stores.
-            GetBlob(objReader, objectGuid, new BlobResourceType(ResourceTypeValue.ResourceData));
+            GetBlob(objReader, objectGuid, new BlobResourceType(ResourceTypeValue.Default));
         }
 
         public void GetBlob(IObjectReader objReader, Guid objectGuid, BlobResourceType blobResType)
@@ -457,12 +457,12 @@ namespace BellaVia.Storage
                               ObjectResourceType objResType,
                               IObjectWriter writer,
                               BellaVia.Data.IMetadata metadata,
-                              IEnumerable<BellaVia.Data.Transfer.GuidRelation> relations)
+                              IEnumerable<BellaVia.Storage.GuidRelation> relations)
         {
             CheckModeAndCheckpoint();
 
             // Always store in Data blob type for now (to prevent complexity and avoid empty stream in local file in the middle of nowhere).
-            m_Container.AddObject(objectGuid, objResType, new BlobResourceType(ResourceTypeValue.ResourceData), writer, metadata, relations);
+            m_Container.AddObject(objectGuid, objResType, new BlobResourceType(ResourceTypeValue.Default), writer, metadata, relations);
 
             m_Log.Debug(string.Format(Properties.Resources.ResPrj_ObjectAddedToSandbox, m_SandboxGuid, objectGuid));
 
@@ -872,7 +872,7 @@ namespace BellaVia.Storage
         {
             // Read-only is checked before the checkpoint, so a sandbox that is both reports
             // read-only. Unlike AppendMetadata, these exceptions carry no "Reason" entry.
-            if (SandboxModeValue.Readonly == m_SandboxMode)
+            if (SandboxModeValue.ReadOnly == m_SandboxMode)
             {
                 string msg = string.Format(Properties.Resources.ResPrj_SandboxReadonly, m_SandboxGuid);
                 m_Log.Error(msg);

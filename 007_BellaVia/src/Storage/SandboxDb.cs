@@ -4,7 +4,6 @@ namespace BellaVia.Storage
     using System.Collections.Generic;
     using Data;
     using DataManagement.Utilities;
-    using Interfaces;
     using Properties;
     using Utilities;
 
@@ -868,7 +867,7 @@ namespace BellaVia.Storage
         /// </summary>
         public void DoDeleteDelayedRemove(bool hasCheckpoint)
         {
-            if (SandboxModeValue.Readonly != m_SandboxMode)
+            if (SandboxModeValue.ReadOnly != m_SandboxMode)
             {
                 Dictionary<SandboxGuidObjectGuidPair, bool> lstDelayDelete = m_SingleDatabases[m_MyStreamId].GetAllDelayRemovedObjects(m_ThisSandboxGuid);
                 if (0 == lstDelayDelete.Count) 

@@ -157,9 +157,9 @@ namespace BellaVia.Data.Schema
 
         /// <summary>
         /// Registriert die notwendigen Strings in der DML.
-        /// Bei <see cref="BellaVia.Data.Access.StorageManagement.RegistrationMode.RegisterMissingStrings"/>
+        /// Bei <see cref="BellaVia.Data.Access.StorageManagement.RegistrationMode.RegisterOnDemand"/>
         /// wird der String angelegt, wenn er noch nicht existiert.
-        /// Bei <see cref="BellaVia.Data.Access.StorageManagement.RegistrationMode.TryGetStrings"/>
+        /// Bei <see cref="BellaVia.Data.Access.StorageManagement.RegistrationMode.ReadOnly"/>
         /// wird nur versucht, die Id des Strings zu ermitteln. Falls er noch nicht in der DML
         /// existiert, bleibt das zugehoerige Has-Flag auf false.
         /// </summary>
@@ -171,7 +171,7 @@ namespace BellaVia.Data.Schema
             // Has flag is set to true. In any other mode the constructor only queries existing
             // strings. A field whose string is absent then keeps Has false and id 0. Callers
             // should check the Has flag before using an id.
-            if (regMode == RegistrationMode.RegisterMissingStrings)
+            if (regMode == RegistrationMode.RegisterOnDemand)
             {
                 // The schema marker uses the shared permanent and display names from
                 // SchemaConstants, not a name of its own. HasSchema and SetSchema then tell

@@ -15,7 +15,7 @@ namespace BellaVia.Data.Schema
         /// </summary>
         public MetadataSchemaBlobResult(IMetadataIdProvider idProvider, RegistrationMode regMode)
         {
-            if (regMode == RegistrationMode.Register)
+            if (regMode == RegistrationMode.RegisterOnDemand)
             {
                 // Register mode always writes or fetches the key, so the schema tag can be used
                 // unconditionally afterwards.

@@ -17,7 +17,7 @@ namespace BellaVia.Data.Schema
         public MetadataSchemaCalibration(IMetadataIdProvider idProvider, RegistrationMode regMode)
         {
             // Register mode creates or fetches every key, so all Has* flags become true.
-            if (regMode == RegistrationMode.Register)
+            if (regMode == RegistrationMode.RegisterOnDemand)
             {
                 m_SchemaGuidIdInternal = idProvider.RegisterString(
                     SchemaConstants.SchemaPermanentName, SchemaConstants.SchemaDisplayName);

@@ -18,7 +18,7 @@ namespace BellaVia.Data.Schema
         {
             // Register mode creates or fetches the tag and all three property keys, so every Has*
             // flag is true afterwards.
-            if (regMode == RegistrationMode.Register)
+            if (regMode == RegistrationMode.RegisterOnDemand)
             {
                 m_SchemaGuidIdInternal = idProvider.RegisterString(
                 SchemaConstants.SchemaPermanentName, SchemaConstants.SchemaDisplayName);

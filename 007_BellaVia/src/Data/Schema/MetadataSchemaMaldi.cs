@@ -36,7 +36,7 @@ namespace BellaVia.Data.Schema
             // Register mode assigns every id and sets every Has flag to true. Any other mode only
             // looks up strings that already exist, so a Has flag can stay false and its id then
             // keeps the default value 0.
-            if (regMode == RegistrationMode.Register)
+            if (regMode == RegistrationMode.RegisterOnDemand)
             {
                 // The schema tag is registered first because HasSchema and SetSchema depend on its
                 // id. Every tag below is independent of the others, so their order does not

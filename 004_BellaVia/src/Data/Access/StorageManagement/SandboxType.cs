@@ -8,5 +8,7 @@ namespace BellaVia.Data.Access.StorageManagement
 	{
 		RawData = 0,
 		ResultData = 1,
+		Normal = 2,
+		Tip = 3,
 	}
 }

@@ -78,7 +78,7 @@ namespace BellaVia.Data.Access.ExperimentDescription
                 if (null == storageProviderStorage)
                 {
                     string text = string.Format(
-                        Resource.Res_ExpDesc_UnsupportedStorageUnit,
+                        Properties.Resource.Res_ExpDesc_UnsupportedStorageUnit,
                         storageUnit.StorageUnitString);
                     throw new InvalidOperationException(text);
                 }

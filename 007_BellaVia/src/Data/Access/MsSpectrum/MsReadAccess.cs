@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Common.Logging;
 using BellaVia.Storage;
+using ISandbox = BellaVia.Storage.ISandbox;
 using BellaVia.Data;
 using BellaVia.Data.Access.StorageManagement;
 using BellaVia.Data.Schema;
@@ -188,7 +189,7 @@ namespace BellaVia.Data.Access.MsSpectrum
                     throw new ArgumentException(String.Format(Resource.Spec_Acc_No_ParaDef, m_SandboxRaw.SandboxGuid));
                 }
 
-                IMsEntity obj = m_SpectrumDtoDeserializer.Create(paraDefDto);
+                object obj = m_SpectrumDtoDeserializer.Create(paraDefDto);
                 // Returns null if the deserialized object is not a parameter definition list.
                 return obj as IParameterDefinitionList;
             }
@@ -260,7 +261,7 @@ namespace BellaVia.Data.Access.MsSpectrum
 
         public Guid? GetPeakListForSpectrum(Guid rawSpecGuid)
         {
-            IList<Guid> peakListGuids = m_Sandbox.GetChildObjects(rawSpecGuid, RelationType.Child_Parent, s_ResTypePl);
+            IList<Guid> peakListGuids = m_Sandbox.GetChildObjects(rawSpecGuid, RelationTypeValue.ChildToParent, s_ResTypePl);
             // More than one peak-list child is an error, while none gives null.
             if (1 < peakListGuids.Count)
             {
@@ -277,7 +278,7 @@ namespace BellaVia.Data.Access.MsSpectrum
         public Guid? GetProcessedSpectrum(Guid rawSpecGuid)
         {
             // The processed spectrum is looked up as a child in the raw sandbox, not the main one.
-            IList<Guid> specGuids = m_SandboxRaw.GetChildObjects(rawSpecGuid, RelationType.Child_Parent, s_ResTypeSpec);
+            IList<Guid> specGuids = m_SandboxRaw.GetChildObjects(rawSpecGuid, RelationTypeValue.ChildToParent, s_ResTypeSpec);
             if (1 < specGuids.Count)
             {
                 throw new ArgumentException(String.Format(Resource.Spec_Acc_More_Than_One_Spec, rawSpecGuid));
@@ -293,21 +294,21 @@ namespace BellaVia.Data.Access.MsSpectrum
         public IList<Guid> GetSpectrumGuidsForMetadataDouble(Int64 id, Double value)
         {
             IList<Double?> specGuidsMetadata = null;
-            m_Sandbox.GetMetadataValueFor<Double>(m_ListSpecGuids, ref specGuidsMetadata, id);
+            m_Sandbox.GetMetadataValueFor(m_ListSpecGuids, ref specGuidsMetadata, id);
             return this.GetGuidsForMetadataHelper<Double>(m_ListSpecGuids, id, value, specGuidsMetadata);
         }
 
         public IList<Guid> GetSpectrumGuidsForMetadataInt32(Int64 id, Int32 value)
         {
             IList<Int32?> specGuidsMetadata = null;
-            m_Sandbox.GetMetadataValueFor<Int32>(m_ListSpecGuids, ref specGuidsMetadata, id);
+            m_Sandbox.GetMetadataValueFor(m_ListSpecGuids, ref specGuidsMetadata, id);
             return this.GetGuidsForMetadataHelper<Int32>(m_ListSpecGuids, id, value, specGuidsMetadata);
         }
 
         public IList<Guid> GetSpectrumGuidsForMetadataString(Int64 id, String value)
         {
             IList<String> specGuidsMetadata = null;
-            m_Sandbox.GetMetadataValueFor<String>(m_ListSpecGuids, ref specGuidsMetadata, id);
+            m_Sandbox.GetMetadataValueFor(m_ListSpecGuids, ref specGuidsMetadata, id);
             // Specguids suchen
             IList<Guid> specGuids = new List<Guid>();
             // An empty search string matches nothing, even spectra whose stored value is empty. A
@@ -329,14 +330,14 @@ namespace BellaVia.Data.Access.MsSpectrum
         public IList<Double> GetSpectrumMetadataDouble(Int64 id)
         {
             IList<Double?> specGuidsMetadata = null;
-            m_Sandbox.GetMetadataValueFor<Double>(m_ListSpecGuids, ref specGuidsMetadata, id);
+            m_Sandbox.GetMetadataValueFor(m_ListSpecGuids, ref specGuidsMetadata, id);
             return ConvertNullableList<Double>(specGuidsMetadata);
         }
 
         public IList<Int32> GetSpectrumMetadataInt32(Int64 id)
         {
             IList<Int32?> specGuidsMetadata = null;
-            m_Sandbox.GetMetadataValueFor<Int32>(m_ListSpecGuids, ref specGuidsMetadata, id);
+            m_Sandbox.GetMetadataValueFor(m_ListSpecGuids, ref specGuidsMetadata, id);
             return ConvertNullableList<Int32>(specGuidsMetadata);
         }
 
@@ -345,7 +346,7 @@ namespace BellaVia.Data.Access.MsSpectrum
             IList<String> specGuidsMetadata = null;
             // If the read fails, an empty list is returned instead of null. Unlike the numeric
             // variants, null entries are kept, so indices stay aligned with the guids.
-            if (false == m_Sandbox.GetMetadataValueFor<String>(m_ListSpecGuids, ref specGuidsMetadata, id))
+            if (false == m_Sandbox.GetMetadataValueFor(m_ListSpecGuids, ref specGuidsMetadata, id))
             {
                 specGuidsMetadata = new List<String>();
             }
@@ -358,21 +359,21 @@ namespace BellaVia.Data.Access.MsSpectrum
         public IList<Double> GetPeakListMetadataDouble(Int64 id)
         {
             IList<Double?> specGuidsMetadata = null;
-            m_Sandbox.GetMetadataValueFor<Double>(m_ListPlGuids, ref specGuidsMetadata, id);
+            m_Sandbox.GetMetadataValueFor(m_ListPlGuids, ref specGuidsMetadata, id);
             return ConvertNullableList<Double>(specGuidsMetadata);
         }
 
         public IList<Int32> GetPeakListMetadataInt32(Int64 id)
         {
             IList<Int32?> specGuidsMetadata = null;
-            m_Sandbox.GetMetadataValueFor<Int32>(m_ListPlGuids, ref specGuidsMetadata, id);
+            m_Sandbox.GetMetadataValueFor(m_ListPlGuids, ref specGuidsMetadata, id);
             return ConvertNullableList<Int32>(specGuidsMetadata);
         }
 
         public IList<String> GetPeakListMetadataString(Int64 id)
         {
             IList<String> specGuidsMetadata = null;
-            if (false == m_Sandbox.GetMetadataValueFor<String>(m_ListPlGuids, ref specGuidsMetadata, id))
+            if (false == m_Sandbox.GetMetadataValueFor(m_ListPlGuids, ref specGuidsMetadata, id))
             {
                 specGuidsMetadata = new List<String>();
             }
@@ -396,21 +397,21 @@ namespace BellaVia.Data.Access.MsSpectrum
         public IList<Guid> GetPeakListGuidsForMetadataDouble(Int64 id, Double value)
         {
             IList<Double?> plGuidsMetadata = null;
-            m_Sandbox.GetMetadataValueFor<Double>(m_ListPlGuids, ref plGuidsMetadata, id);
+            m_Sandbox.GetMetadataValueFor(m_ListPlGuids, ref plGuidsMetadata, id);
             return this.GetGuidsForMetadataHelper<Double>(m_ListPlGuids, id, value, plGuidsMetadata);
         }
 
         public IList<Guid> GetPeakListGuidsForMetadataInt32(Int64 id, Int32 value)
         {
             IList<Int32?> specGuidsMetadata = null;
-            m_Sandbox.GetMetadataValueFor<Int32>(m_ListPlGuids, ref specGuidsMetadata, id);
+            m_Sandbox.GetMetadataValueFor(m_ListPlGuids, ref specGuidsMetadata, id);
             return this.GetGuidsForMetadataHelper<Int32>(m_ListPlGuids, id, value, specGuidsMetadata);
         }
 
         public IList<Guid> GetPeakListGuidsForMetadataString(Int64 id, String value)
         {
             IList<String> plGuidsMetadata = null;
-            m_Sandbox.GetMetadataValueFor<String>(m_ListPlGuids, ref plGuidsMetadata, id);
+            m_Sandbox.GetMetadataValueFor(m_ListPlGuids, ref plGuidsMetadata, id);
             // Plguids suchen
             IList<Guid> plGuids = new List<Guid>();
             if (0 < value.Length && null != plGuidsMetadata && plGuidsMetadata.Count == m_ListPlGuids.Count)
@@ -523,7 +524,7 @@ namespace BellaVia.Data.Access.MsSpectrum
                 {
                     IMetadataSchemaMaldi schema = m_SchemaBase as IMetadataSchemaMaldi;
                     IList<String> rawSpectrumGuidsMetadata = null;
-                    m_Sandbox.GetMetadataValueFor<String>(m_ListPlGuids, ref rawSpectrumGuidsMetadata, schema.PeakListRootSpectrumId);
+                    m_Sandbox.GetMetadataValueFor(m_ListPlGuids, ref rawSpectrumGuidsMetadata, schema.PeakListRootSpectrumId);
                     // Gui-Liste erzeugen
                     m_ListRawSpecGuids = new List<Guid>(m_ListPlGuids.Count);
                     // Raw guids are filled only when the metadata column has one entry per peak
@@ -609,7 +610,7 @@ namespace BellaVia.Data.Access.MsSpectrum
 
         private Guid GetParentGuidHelper(Guid plGuid)
         {
-            IList<Guid> parentGuids = m_Sandbox.GetParentObjects(plGuid, RelationType.Child_Parent, s_ResTypePl);
+            IList<Guid> parentGuids = m_Sandbox.GetParentObjects(plGuid, RelationTypeValue.ChildToParent, s_ResTypePl);
             if (1 < parentGuids.Count)
             {
                 throw new ApplicationException(String.Format(Resource.Pl_Acc_More_Than_One_Parent, plGuid));
@@ -648,13 +649,13 @@ namespace BellaVia.Data.Access.MsSpectrum
             Guid rootSpecId;
             // For XmlExtern sandboxes the spectrum is its own root and no parent lookup is done;
             // otherwise exactly one parent is required and zero or several throw.
-            if (SandboxType.XmlExtern == m_Sandbox.SandboxType)
+            if (SandboxTypeValue.XmlExtern == m_Sandbox.SandboxType)
             {
                 rootSpecId = specGuid;
             }
             else
             {
-                IList<Guid> parentGuids = m_Sandbox.GetParentObjects(specGuid, RelationType.Child_Parent);
+                IList<Guid> parentGuids = m_Sandbox.GetParentObjects(specGuid, RelationTypeValue.ChildToParent);
                 if (1 == parentGuids.Count)
                 {
                     rootSpecId = parentGuids[0];

@@ -10,6 +10,7 @@ using BellaVia.Data.Schema;
 using BellaVia.Data.Transfer;
 using BellaVia.DataManagement.Formatter;
 using BellaVia.Storage;
+using ISandbox = BellaVia.Storage.ISandbox;
 using System.Linq;
 
 namespace BellaVia.Data.Access.MsSpectrum
@@ -260,7 +261,7 @@ namespace BellaVia.Data.Access.MsSpectrum
             // FailIfNotExisting means no metadata names are registered here, so a project lacking
             // a schema's names fails instead of being changed.
             ISchemaBase schema = m_SchemaFactory.Create(
-                metadataIdProvider, schemaGuid, RegistrationMode.FailIfNotExisting);
+                metadataIdProvider, schemaGuid, RegistrationMode.ReadOnly);
 
             return schema;
         }
@@ -308,11 +309,11 @@ namespace BellaVia.Data.Access.MsSpectrum
                 if (GuidConstant.SchemaCalibration.Value == sbGuidType)
                 {
                     ISandbox sb = storage.OpenSandbox(sbGuid, SandboxModeValue.ReadOnly);
-                    if (SandboxTypeValue.Raw == sb.SandboxType)
+                    if (SandboxTypeValue.AcqSandbox == sb.SandboxType)
                     {
                         calibSandboxRaw = sb;
                     }
-                    else if (SandboxTypeValue.Processed == sb.SandboxType)
+                    else if (SandboxTypeValue.ResultSandbox == sb.SandboxType)
                     {
                         calibSandboxProc = sb;
                     }

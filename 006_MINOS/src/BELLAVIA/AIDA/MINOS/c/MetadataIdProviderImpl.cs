@@ -35,6 +35,16 @@ namespace BELLAVIA.AIDA.MINOS.c
             return m_pProject.RegisterMetadataStrings(permanentName, displayName);
         }
 
+        public virtual void StartTransaction()
+        {
+            m_pProject.StartTransaction();
+        }
+
+        public virtual void CommitTransaction()
+        {
+            m_pProject.CommitTransaction();
+        }
+
         ISProject m_pProject;
     }
 }

@@ -47,7 +47,7 @@ namespace BellaVia.Data.Access.StorageManagement.Filesystem {
       }
       // Raw maps to the MS raw GUID and any other type to the peak GUID, so a new raw sandbox can
       // never get the LC GUID. The result is always writable and has no checkpoint.
-      Guid sgr = (SandboxType.Raw == type) ? DataFormatHelper.OldSandboxRawMsGuid : DataFormatHelper.OldSandboxResGuid;
+      Guid sgr = (SandboxType.RawData == type) ? DataFormatHelper.OldSandboxRawMsGuid : DataFormatHelper.OldSandboxResGuid;
       return m_SandboxFactory.Create(m_Path, sgr, true, false, type);
     }
 
@@ -82,12 +82,12 @@ namespace BellaVia.Data.Access.StorageManagement.Filesystem {
       if(hasBafOrYepData || hasUntData) {
         if(hasBafOrYepData) {
           ISandboxInfo ai = m_SandboxInfoFactory.Create(DataFormatHelper.OldSandboxRawMsGuid, new List<Guid>(), true, m_MetadataFactory.Create(), new DummySchemaMs(),
-            m_DataSourceFactory.Create(), SandboxType.Raw);
+            m_DataSourceFactory.Create(), SandboxType.RawData);
           r.Add(ai);
         }
         if(hasUntData) {
           ISandboxInfo ai = m_SandboxInfoFactory.Create(DataFormatHelper.OldSandboxRawLcGuid, new List<Guid>(), true, m_MetadataFactory.Create(), new DummySchemaLc(),
-            m_DataSourceFactory.Create(), SandboxType.Raw);
+            m_DataSourceFactory.Create(), SandboxType.RawData);
           r.Add(ai);
         }
       }
@@ -96,10 +96,10 @@ namespace BellaVia.Data.Access.StorageManagement.Filesystem {
         // it lists MS raw with a checkpoint and the peak sandbox without one and with a null
         // schema.
         ISandboxInfo aim = m_SandboxInfoFactory.Create(DataFormatHelper.OldSandboxRawMsGuid, new List<Guid>(), true, m_MetadataFactory.Create(), new DummySchemaMs(),
-            m_DataSourceFactory.Create(), SandboxType.Raw);
+            m_DataSourceFactory.Create(), SandboxType.RawData);
         r.Add(aim);
         ISandboxInfo air = m_SandboxInfoFactory.Create(DataFormatHelper.OldSandboxResGuid, new List<Guid>(), false, m_MetadataFactory.Create(), null,
-          m_DataSourceFactory.Create(), SandboxType.Raw);
+          m_DataSourceFactory.Create(), SandboxType.RawData);
         r.Add(air);
       }
       return r;
@@ -119,10 +119,10 @@ namespace BellaVia.Data.Access.StorageManagement.Filesystem {
     /// </summary>
     public ISandbox OpenSandbox(Guid sandboxGuid, bool writable) {
       if(DataFormatHelper.OldSandboxRawMsGuid == sandboxGuid || DataFormatHelper.OldSandboxRawLcGuid == sandboxGuid) {
-        return m_SandboxFactory.Create(m_Path, sandboxGuid, writable, false, SandboxType.Raw);
+        return m_SandboxFactory.Create(m_Path, sandboxGuid, writable, false, SandboxType.RawData);
       }
       else if(DataFormatHelper.OldSandboxResGuid == sandboxGuid) {
-        return m_SandboxFactory.Create(m_Path, sandboxGuid, writable, false, SandboxType.Peak);
+        return m_SandboxFactory.Create(m_Path, sandboxGuid, writable, false, SandboxType.ResultData);
       }
       else {
         string message = String.Format(Resource.UnsupportedSandbox, sandboxGuid);

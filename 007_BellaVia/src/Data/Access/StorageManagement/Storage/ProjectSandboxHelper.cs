@@ -173,11 +173,11 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
         /// </summary>
         public static SandboxTypeValue GetMinosSandboxType(SandboxType type)
         {
-            SandboxTypeValue  result = SandboxTypeValue.BadValue;
+            SandboxTypeValue  result = SandboxTypeValue.None;
             switch(type)
             {
                 case SandboxType.Normal:
-                    result = SandboxTypeValue.ProjectSandbox;
+                    result = SandboxTypeValue.Normal;
                     break;
                 case SandboxType.Tip:
                     result = SandboxTypeValue.TipSandbox;

@@ -70,7 +70,7 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
         /// </summary>
         public bool IsWritable
         {
-            get { return m_Sandbox.Mode == SandboxModeValue.Writable; }
+            get { return m_Sandbox.Mode == SandboxModeValue.ReadWrite; }
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
             get
             {
                 // A sandbox can be checkpointed once, and only when opened writable.
-                return !m_Sandbox.HasCheckpoint && m_Sandbox.Mode == SandboxModeValue.Writable;
+                return !m_Sandbox.HasCheckpoint && m_Sandbox.Mode == SandboxModeValue.ReadWrite;
             }
         }
 

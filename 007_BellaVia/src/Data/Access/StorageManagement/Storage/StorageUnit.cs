@@ -148,7 +148,7 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
                 
                 // BrokerRegistration for newly created sandboxes, against ReverseRegistration when
                 // opening existing ones.
-                return MakeSandbox(sandbox, RegistrationMode.BrokerRegistration);
+                return MakeSandbox(sandbox, RegistrationMode.RegisterOnDemand);
             
             }
             catch (Exception e)
@@ -199,7 +199,7 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
                 ProjectSandboxHelper.SetSchema(m_Project, sandbox, m_SchemaFactory, schema, m_MetadataFactory);
 
                 //Done
-                return MakeSandbox(sandbox, RegistrationMode.BrokerRegistration);
+                return MakeSandbox(sandbox, RegistrationMode.RegisterOnDemand);
 
             }
             catch (Exception e)
@@ -256,13 +256,13 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
             {
                 // Each sandbox is opened read-only just long enough to read its info and closed by
                 // the using block.
-                using(BellaVia.Storage.ISandbox sandbox = m_Project.OpenSandbox(sandboxGuid, SandboxModeValue.Readonly))
+                using(BellaVia.Storage.ISandbox sandbox = m_Project.OpenSandbox(sandboxGuid, SandboxModeValue.ReadOnly))
                 {   
                     //Get the schema guid
                     var schemaGuid = ProjectSandboxHelper.GetSchemaGuid(m_Project,sandbox,m_SchemaFactory);
                     
                     //Create a schema
-                    var schemaId = m_SchemaFactory.Create(this,schemaGuid,RegistrationMode.ReverseRegistration);
+                    var schemaId = m_SchemaFactory.Create(this,schemaGuid,RegistrationMode.ReadOnly);
                     // A sandbox with no stored schema gets a schema built from Guid.Empty rather
                     // than being skipped.
                     var fakeInfo = ProjectSandboxHelper.GetSandboxInfo(sandbox, m_DataSourceFactory,
@@ -277,22 +277,22 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
             {
                 // Legacy raw data is shown as a checkpointed Normal sandbox with no parents, empty
                 // metadata and an empty data source.
-                var ms = m_SandboxInfoFactory.Create(Schemas.OldSandboxRawMsGuid
+                var ms = m_SandboxInfoFactory.Create(DataFormatHelper.OldSandboxRawMsGuid
                     , new List<Guid>()
                     , true
                     , m_MetadataFactory.Create()
-                    , new OldRawMsSchema()
+                    , new DummySchemaMs()
                     , m_DataSourceFactory.Create()
                     , SandboxType.Normal);
                 fakeSandboxInfos.Add(ms);
             }
             if(m_ContainsOldLcData)
             {
-                var ms = m_SandboxInfoFactory.Create(Schemas.OldSandboxRawLcGuid
+                var ms = m_SandboxInfoFactory.Create(DataFormatHelper.OldSandboxRawLcGuid
                     , new List<Guid>()
                     , true
                     , m_MetadataFactory.Create()
-                    , new OldRawLcSchema()
+                    , new DummySchemaLc()
                     , m_DataSourceFactory.Create()
                     , SandboxType.Normal);
                 fakeSandboxInfos.Add(ms);
@@ -329,24 +329,24 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
         public ISandbox OpenSandbox(Guid sandboxGuid, Boolean writable)
         {
             //Determine whether wanted writable
-            BellaVia.Storage.SandboxModeValue sandboxMode = SandboxModeValue.Readonly;
+            BellaVia.Storage.SandboxModeValue sandboxMode = SandboxModeValue.ReadOnly;
             // Applies only to stored sandboxes; the legacy sandboxes below use the unit's
             // writability instead.
             if (writable)
-                sandboxMode = SandboxModeValue.Writable;
+                sandboxMode = SandboxModeValue.ReadWrite;
 
             //Determine whether this is the old raw MS sandbox
-            if(Schemas.OldSandboxRawMsGuid == sandboxGuid)
+            if(DataFormatHelper.OldSandboxRawMsGuid == sandboxGuid)
             {
                 // Legacy raw guids are checked first, so they never reach the project's
                 // OpenSandbox.
-                return m_OldSandboxFactory.Create(m_ProjectString, Schemas.OldSandboxRawMsGuid, m_Writable, false, SandboxType.Normal);
+                return m_OldSandboxFactory.Create(m_ProjectString, DataFormatHelper.OldSandboxRawMsGuid, m_Writable, false, SandboxType.Normal);
             }
 
             //Determine whether this is the old raw LC sandbox
-            if(Schemas.OldSandboxRawLcGuid == sandboxGuid)
+            if(DataFormatHelper.OldSandboxRawLcGuid == sandboxGuid)
             {
-                return m_OldSandboxFactory.Create(m_ProjectString, Schemas.OldSandboxRawLcGuid, m_Writable, false, SandboxType.Normal);
+                return m_OldSandboxFactory.Create(m_ProjectString, DataFormatHelper.OldSandboxRawLcGuid, m_Writable, false, SandboxType.Normal);
             }
 
             //Create the object otherwise
@@ -356,7 +356,7 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
                 //Open the sandbox
                 sandbox = m_Project.OpenSandbox(sandboxGuid, sandboxMode);
                 // Opening fails if the sandbox has no schema guid in its metadata.
-                return MakeSandbox(sandbox, RegistrationMode.ReverseRegistration);
+                return MakeSandbox(sandbox, RegistrationMode.ReadOnly);
             }
             catch (Exception e)
             {

@@ -183,10 +183,10 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
         public IStorageUnit Open(String path, Boolean writable)
         {
             //Determine old data
-            var containsMsOldData = Schemas.HasBafOrYepData(path);
+            var containsMsOldData = DataFormatHelper.HasBafOrYepData(path);
             // Legacy data is checked on the raw path before the project is opened, independent of
             // whether opening succeeds.
-            var containsLcOldData = Schemas.HasUntData(path);
+            var containsLcOldData = DataFormatHelper.HasUntData(path);
 
             //Use minos
             var sProject = m_MinosProjectInDotDDirectoryFactory.OpenProject(path);
