@@ -13,6 +13,7 @@ using Wintellect.PowerCollections;
 
 using Common.Logging;
 using System.Threading;
+using System.Text.RegularExpressions;
 
 namespace BellaVia.Storage
 {
@@ -296,7 +297,7 @@ namespace BellaVia.Storage
                 {
                     // The check matches on the message text, so it depends on the provider's
                     // English wording.
-                    if (!e.Message.Contains("The database file is locked") || maxTries == i)
+                    if (!e.Message.Contains("database is locked") || maxTries == i)
                         throw;
                     // The delay grows linearly with the attempt number; the first retry does not
                     // wait at all.
@@ -348,7 +349,10 @@ namespace BellaVia.Storage
 			{
 				DbParameter parameter = cmd.CreateParameter();
 				parameter.Value = currentArg.Value;
-				parameter.ParameterName = currentArg.Key;
+				// Some statements spell a name in another case than its binding; the provider
+				// matches names exactly, so the statement's own spelling is bound.
+				Match spelled = Regex.Match( cmd.CommandText, Regex.Escape( currentArg.Key ) + @"\b", RegexOptions.IgnoreCase );
+				parameter.ParameterName = spelled.Success ? spelled.Value : currentArg.Key;
 				cmd.Parameters.Add( parameter );
 			}
 		}

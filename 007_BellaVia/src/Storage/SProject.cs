@@ -552,7 +552,13 @@ namespace BellaVia.Storage {
 		}
 
 		public void DoDelayedDeletion() {
-			throw new Exception("The method or operation is not implemented.");
+			// A sandbox carries out its delayed removals when it is closed after being opened for
+			// writing; checkpointed sandboxes cannot be opened so.
+			foreach (Guid sandboxGuid in GetSandboxes()) {
+				if (!SandboxHasCheckpoint(sandboxGuid)) {
+					OpenSandbox(sandboxGuid, SandboxModeValue.ReadWrite).Dispose();
+				}
+			}
 		}
 		#endregion
 

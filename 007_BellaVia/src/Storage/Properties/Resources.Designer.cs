@@ -723,7 +723,7 @@ namespace BellaVia.Storage.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The sanboxes {0} and {1} are related in parent-child relation, but the object is in one of the sandboxes only, although the object in the child sandbox (and not in the parent sandbox) is {2}, while it&apos;s at least required to known the object in one of the sandboxes..
+        ///   Looks up a localized string similar to The object {0} has child objects and cannot be removed..
         /// </summary>
         internal static string ResIDb_ObjectHasChildren1 {
             get {
@@ -732,7 +732,7 @@ namespace BellaVia.Storage.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The sanboxes {0} and {1} are related in parent-child relation, but the object is in one of the sandboxes only. The reason is: The object not in sandbox is {2}; The object in sandbox is {3}..
+        ///   Looks up a localized string similar to The object {0} has child objects in the sandbox and cannot be removed..
         /// </summary>
         internal static string ResIDb_ObjectHasChildren2 {
             get {
@@ -813,7 +813,7 @@ namespace BellaVia.Storage.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to List performance (list-oid {0}): found {1}, wasted {2} ({3}%).
+        ///   Looks up a localized string similar to List performance ({2}): {0} ms, statement {1}.
         /// </summary>
         internal static string ResIDb_QueryListPerformance {
             get {
@@ -822,7 +822,7 @@ namespace BellaVia.Storage.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Query-metadata performance (list-oid {0}): Count expected {1}, is {2}, wasted {3} ({4}%).
+        ///   Looks up a localized string similar to Query-metadata performance ({0}): {1} ms, statement {2}.
         /// </summary>
         internal static string ResIDb_QueryMetadataPerformance {
             get {
@@ -831,7 +831,7 @@ namespace BellaVia.Storage.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Read performance (row-oid {0}): found {1}, wasted {2} ({3}%).
+        ///   Looks up a localized string similar to Read performance ({2}): {0} ms, found {1}.
         /// </summary>
         internal static string ResIDb_ReadListPerformance {
             get {
@@ -840,7 +840,7 @@ namespace BellaVia.Storage.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Read-metadata performance (row-oid {0}): Count expected {1}, is {2}, wasted {3} ({4}%).
+        ///   Looks up a localized string similar to Read-metadata performance: {0} ms, statement {1}.
         /// </summary>
         internal static string ResIDb_ReadMetadataPerformance {
             get {
