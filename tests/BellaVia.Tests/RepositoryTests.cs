@@ -41,6 +41,11 @@ namespace BellaVia.Tests
                     Assert.Equal(new[] { entry.RepositoryGuid, projectGuid, sandboxGuid, Guid.Empty },
                         new[] { parsed.RepositoryGuid, parsed.ProjectGuid, parsed.SandboxGuid, parsed.ObjectGuid });
 
+                    using (var unit = m_Factory.StorageUnitFactory.CreateStorage(entry.RepositoryGuid, new[] { "Lab" }, "Run 2", new BellaVia.Data.Access.StorageManagement.StorageUnitMetadataFactory().Create()))
+                    {
+                        Assert.Equal(ParsedTypeFromStringValue.Project, m_Factory.SProjectFactory.ExtractGuids(unit.StorageUnitString).Type);
+                    }
+
                     Guid unknown = Guid.NewGuid();
                     var refused = Assert.Throws<ArgumentException>(() => m_Factory.SProjectFactory.OpenProject(unknown, projectGuid));
                     Assert.Contains(unknown.ToString(), refused.Message);

@@ -619,7 +619,7 @@ namespace BellaVia.Data.Schema
                 }
                 else
                 {
-                    ((ICollection<KeyValuePair<long, string>>)metadata.StringEntries).Add(new KeyValuePair<long, string>(m_SchemaGuidIdInternal, g_SchemaGuid));
+                    metadata.Add(m_SchemaGuidIdInternal, g_SchemaGuid);
                     result = true;
                 }
             }

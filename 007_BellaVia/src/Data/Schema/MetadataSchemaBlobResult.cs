@@ -81,7 +81,7 @@ namespace BellaVia.Data.Schema
                 {
                     // Writes the GUID text exactly as in g_SchemaGuid, so HasSchema's exact string
                     // comparison matches it later.
-                    metadata.StringEntries.Add(m_SchemaGuidIdInternal, g_SchemaGuid);
+                    metadata.Add(m_SchemaGuidIdInternal, g_SchemaGuid);
                     bHasSchema = true;
                 }
             }

@@ -156,7 +156,7 @@ namespace BellaVia.Data.Schema
                 else
                 {
                     // Only the tag is added; the calibration properties are not written here.
-                    metadata.StringEntries.Add(m_SchemaGuidIdInternal, g_SchemaGuid);
+                    metadata.Add(m_SchemaGuidIdInternal, g_SchemaGuid);
                     bHasSchema = true;
                 }
             }

@@ -117,7 +117,7 @@ namespace BellaVia.Data.Schema
                 {
                     // Writes the GUID text exactly as in g_SchemaGuid so HasSchema matches it
                     // later.
-                    metadata.StringEntries.Add(m_SchemaGuidIdInternal, g_SchemaGuid);
+                    metadata.Add(m_SchemaGuidIdInternal, g_SchemaGuid);
                     bHasSchema = true;
                 }
             }

@@ -457,7 +457,7 @@ namespace BellaVia.Data.Schema
                 {
                     // The entry is added only after ContainsKey returned false, so Add cannot fail
                     // on a duplicate key.
-                    metadata.StringEntries.Add(m_SchemaGuidIdInternal, g_SchemaGuid);
+                    metadata.Add(m_SchemaGuidIdInternal, g_SchemaGuid);
                     setSchema = true;
                 }
             }

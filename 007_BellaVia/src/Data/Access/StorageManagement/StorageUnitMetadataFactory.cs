@@ -1,5 +1,5 @@
 namespace BellaVia.Data.Access.StorageManagement {
-  class StorageUnitMetadataFactory : IStorageUnitMetadataFactory {
+  public class StorageUnitMetadataFactory : IStorageUnitMetadataFactory {
     /// <summary>
     /// Returns a fresh instance with all fields empty.
     /// </summary>

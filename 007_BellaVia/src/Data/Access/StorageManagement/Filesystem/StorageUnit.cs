@@ -99,7 +99,7 @@ namespace BellaVia.Data.Access.StorageManagement.Filesystem {
             m_DataSourceFactory.Create(), SandboxType.RawData);
         r.Add(aim);
         ISandboxInfo air = m_SandboxInfoFactory.Create(DataFormatHelper.OldSandboxResGuid, new List<Guid>(), false, m_MetadataFactory.Create(), null,
-          m_DataSourceFactory.Create(), SandboxType.RawData);
+          m_DataSourceFactory.Create(), SandboxType.ResultData);
         r.Add(air);
       }
       return r;

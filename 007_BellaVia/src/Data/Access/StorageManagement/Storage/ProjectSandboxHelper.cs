@@ -168,8 +168,8 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
         }
 
         /// <summary>
-        /// Maps Normal to ProjectSandbox and Tip to TipSandbox; any other value stays BadValue, so
-        /// new enum members must be added here.
+        /// Maps Normal, Tip, RawData and ResultData to their stored values; any other value stays
+        /// None, so new enum members must be added here.
         /// </summary>
         public static SandboxTypeValue GetMinosSandboxType(SandboxType type)
         {
@@ -182,19 +182,29 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
                 case SandboxType.Tip:
                     result = SandboxTypeValue.TipSandbox;
                     break;
+                case SandboxType.RawData:
+                    result = SandboxTypeValue.AcqSandbox;
+                    break;
+                case SandboxType.ResultData:
+                    result = SandboxTypeValue.ResultSandbox;
+                    break;
             }
 
             return result;
         }
 
         /// <summary>
-        /// Any value other than TipSandbox, including BadValue and ProjectSandbox, maps to Normal.
+        /// TipSandbox, AcqSandbox and ResultSandbox map back; any other value maps to Normal.
         /// </summary>
         public static SandboxType GetSandboxType(SandboxTypeValue type)
         {
             var sandboxType = SandboxType.Normal;
             if (type == SandboxTypeValue.TipSandbox)
                 sandboxType = SandboxType.Tip;
+            else if (type == SandboxTypeValue.AcqSandbox)
+                sandboxType = SandboxType.RawData;
+            else if (type == SandboxTypeValue.ResultSandbox)
+                sandboxType = SandboxType.ResultData;
 
             return sandboxType;
         }
