@@ -21,7 +21,8 @@ namespace BellaVia.Data.Compression
             CompressorProxy* pNativeProxy = m_pProxy;
             if (pNativeProxy != null)
             {
-                delete(pNativeProxy);
+                CompressorProxy.Delete(pNativeProxy);
+                m_pProxy = null;
             }
         }
 
