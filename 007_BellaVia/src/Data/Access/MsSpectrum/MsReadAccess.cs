@@ -610,7 +610,7 @@ namespace BellaVia.Data.Access.MsSpectrum
 
         private Guid GetParentGuidHelper(Guid plGuid)
         {
-            IList<Guid> parentGuids = m_Sandbox.GetParentObjects(plGuid, RelationTypeValue.ChildToParent, s_ResTypePl);
+            IList<Guid> parentGuids = m_Sandbox.GetParentObjects(plGuid, RelationTypeValue.ChildToParent, s_ResTypeSpec);
             if (1 < parentGuids.Count)
             {
                 throw new ApplicationException(String.Format(Resource.Pl_Acc_More_Than_One_Parent, plGuid));

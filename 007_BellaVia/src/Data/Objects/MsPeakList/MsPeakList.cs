@@ -12,7 +12,7 @@ namespace BellaVia.Data.Objects.MsPeakList {
 	/// <summary>
 	/// Holds peaks and tags as mutable lists that are exposed directly, so callers can change them.
 	/// </summary>
-	internal class MsPeakList : IMsPeakList {
+	internal class MsPeakList : IMsPeakList, IDtoSerializable {
 		#region Members
 
 		private List<IMsPeak> m_listMsPeak;

@@ -9,7 +9,7 @@ namespace BellaVia.Data.Objects.MsPeakList
 	/// Peaks created by peak detection.
 	/// Non serializable objects are not allowed to leave Assembly.
 	/// </summary>
-	internal class MsPeakSnap : IMsPeakSnap
+	internal class MsPeakSnap : IMsPeakSnap, IDtoSerializable
 	{
 		/// <summary>
 		/// Wrapped DTO; never null after construction, because the DTO constructor throws instead

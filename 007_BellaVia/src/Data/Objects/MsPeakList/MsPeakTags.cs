@@ -9,7 +9,7 @@ namespace BellaVia.Data.Objects.MsPeakList
 	/// Peaks tages are tag on peaks that have been determined not by peak detection.
 	/// Non serializable objects are not allowed to leave Assembly.
 	/// </summary>
-	internal class MsPeakTags : IMsPeakTags
+	internal class MsPeakTags : IMsPeakTags, IDtoSerializable
 	{
 		/// <summary>
 		/// Only the background flag is kept; the DTO itself is not retained.
