@@ -258,7 +258,7 @@ namespace BellaVia.Data.Access.MsSpectrum
             // Create Schema
             MetadataIdProvider metadataIdProvider = new MetadataIdProvider(storage);
 
-            // FailIfNotExisting means no metadata names are registered here, so a project lacking
+            // ReadOnly means no metadata names are registered here, so a project lacking
             // a schema's names fails instead of being changed.
             ISchemaBase schema = m_SchemaFactory.Create(
                 metadataIdProvider, schemaGuid, RegistrationMode.ReadOnly);

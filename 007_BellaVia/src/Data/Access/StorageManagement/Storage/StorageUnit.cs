@@ -137,7 +137,7 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
             {
                 //Get the datasource and sandbox type to send to the project, we could use the GUID instead
                 var minosDataSource = ProjectSandboxHelper.GetMinosDatasource(dataSource, m_MinosDataSourceFactory);
-                // Unknown types become BadValue and are passed to the project as is.
+                // Unknown types become None and are passed to the project as is.
                 var minosSandboxType = ProjectSandboxHelper.GetMinosSandboxType(type);
 
                 //Actually create the sandbox
@@ -146,7 +146,7 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
                 //Set the schema
                 ProjectSandboxHelper.SetSchema(m_Project, sandbox, m_SchemaFactory, schema, m_MetadataFactory);
                 
-                // BrokerRegistration for newly created sandboxes, against ReverseRegistration when
+                // RegisterOnDemand for newly created sandboxes, against ReadOnly when
                 // opening existing ones.
                 return MakeSandbox(sandbox, RegistrationMode.RegisterOnDemand);
             
