@@ -82,6 +82,11 @@ namespace BellaVia.Tests
             Assert.Equal(new[] { root }, m_Project.GetSandboxesWithParents()[child]);
             Assert.Equal("copy", m_Project.GetSandboxMetaInfo()[copy].GetString(nameId));
             Assert.Equal("root", m_Project.GetSandboxMetadata(root).GetString(nameId));
+            Assert.Equal(SandboxTypeValue.Normal, m_Project.GetSandboxType(root));
+            using (ISandbox acquired = m_Project.CreateSandbox(Meta(nameId, "acq"), null, Source(), SandboxTypeValue.AcqSandbox))
+            {
+                Assert.Equal(SandboxTypeValue.AcqSandbox, m_Project.GetSandboxType(acquired.SandboxGuid));
+            }
 
             m_Project.SetTipSandbox("maldi", child);
             Assert.True(m_Project.HasTipSandbox("maldi"));

@@ -127,6 +127,12 @@ namespace BellaVia.Tests
                     Assert.Contains("987654321", refused.Message);
                 }
                 Assert.True(((IMetadataSchemaLc)factory.Create(provider, GuidConstant.SchemaLc.Value, RegistrationMode.ReadOnly)).HasTraceId);
+
+                IMetadata frozen = m_Factory.MetadataFactory.Create();
+                frozen.Add(1, 2.5);
+                frozen.SetReadOnly();
+                Assert.Equal(2.5, frozen.GetDouble(1));
+                Assert.Throws<InvalidOperationException>(() => frozen.Add(2, "x"));
             }
         }
 
