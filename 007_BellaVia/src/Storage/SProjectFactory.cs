@@ -71,12 +71,8 @@ namespace BellaVia.Storage
 				throw new ArgumentException(Resources.ResMF_InvalidCombinationOfGuids);
 			}
 			IRepositoryEntry entry = new RepositoryManagement().GetRepositoryEntry(repositoryGuid);
-			string projectSubdir = projectGuid.ToString("D");
-			if (!ProjectInDotDUtilities.CheckExists(Path.Combine(entry.RepositoryDataPath, projectSubdir)))
-			{
-				throw new ArgumentException(Resources.ResMF_ProjectDoesNotExist);
-			}
-			return new SProject(repositoryGuid, entry.RepositoryDataPath, projectGuid, projectSubdir, m_MetadataFactory, m_GuidHelper);
+			// SProject refuses a missing project folder or file with ArgumentException.
+			return new SProject(repositoryGuid, entry.RepositoryDataPath, projectGuid, projectGuid.ToString("D"), m_MetadataFactory, m_GuidHelper);
 		}
 
 		public ISProject CreateProject(Guid repositoryGuid, IEnumerable<string> hierarchy, string projectDisplayName)
