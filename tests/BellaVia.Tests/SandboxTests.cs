@@ -115,6 +115,15 @@ namespace BellaVia.Tests
             Assert.Equal(info.Date, deleted.Date);
             Assert.Throws<InvalidOperationException>(() => m_Project.DeleteSandboxWithCheckpoint(root, info));
 
+            // A record with only the user set is stored as text and leaves the list readable.
+            Guid other = CheckpointedSandbox(Meta(nameId, "other"), null);
+            Guid last = CheckpointedSandbox(Meta(nameId, "last"), null);
+            IDeletedSandboxInfo partly = m_Factory.DeletedSandboxInfoFactory.Create();
+            partly.User = "tester";
+            m_Project.DeleteSandboxWithCheckpoint(other, partly);
+            Assert.Equal("", m_Project.GetDeletedSandboxes()[other].Reason);
+            Assert.True(m_Project.CanDeleteSandboxWithCheckpoint(last));
+
             IMetadata projectMeta = m_Factory.MetadataFactory.Create();
             projectMeta.Add(nameId, 5);
             m_Project.AppendMetadata(projectMeta);

@@ -8,8 +8,8 @@ namespace BellaVia.Storage
 	public class DeletedSandboxInfo : IDeletedSandboxInfo
 	{
 		private readonly string m_Date;
-		private string m_User;
-		private string m_Reason;
+		private string m_User = string.Empty;
+		private string m_Reason = string.Empty;
 		private bool m_IsWritable = true;
 
 		public DeletedSandboxInfo(string dateTime)
