@@ -75,6 +75,12 @@ namespace BellaVia.Tests
                     Assert.Equal(new[] { raw }, byRef.Info.Parents);
                     Assert.Equal(3, unit.ListSandboxes().Count);
                 }
+
+                // A failed create leaves no folder behind, so the same name can be created again.
+                IStorageUnitMetadata noComment = UnitMetadata();
+                noComment.Comment = null;
+                Assert.Throws<InvalidOperationException>(() => m_Factory.StorageUnitFactory.CreateStorageFileSystem(dir.Path, "Retry.d", noComment));
+                m_Factory.StorageUnitFactory.CreateStorageFileSystem(dir.Path, "Retry.d", UnitMetadata()).Dispose();
             }
         }
 

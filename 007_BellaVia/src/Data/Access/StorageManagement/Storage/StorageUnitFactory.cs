@@ -142,7 +142,7 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
                 throw new InvalidOperationException(msg);
             }
 
-            // Created before the try, so a later failure leaves this directory behind.
+            // Created before the try; a later failure removes this directory again.
             Directory.CreateDirectory(fullPath);
 
             //Keep track of the counted reference
@@ -167,6 +167,17 @@ namespace BellaVia.Data.Access.StorageManagement.Storage
                 //Dispose the counted project
                 if(countedProject != null)
                     countedProject.Dispose();
+
+                //Remove the directory created above so the same path and name can be used again
+                try
+                {
+                    if (Directory.Exists(fullPath))
+                        Directory.Delete(fullPath, true);
+                }
+                catch (Exception)
+                {
+                    // Keep the original cause as the reported error.
+                }
 
                 // The inner exception carries the real cause.
                 var msg = string.Format(Resource.ErrorCreatingStorageUnit, fullPath);
