@@ -106,7 +106,7 @@ namespace BellaVia.Data.Objects.MsPeakList {
 				//// get serializable peak list object 
 				IDtoSerializable serializable = m_listMsPeak[i] as IDtoSerializable;
 				//// make up data transfer object container
-				arrPeak[i] = serializable.Serialize() as MsPeakBase;
+				arrPeak[i] = serializable != null ? serializable.Serialize() as MsPeakBase : null;
 			}
 			//// for tag in peak list create dto
 			MsPeakTagBase[] arrTags = new MsPeakTagBase[m_listMsPeakTags.Count];
