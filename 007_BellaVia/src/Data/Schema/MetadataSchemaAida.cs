@@ -1084,8 +1084,7 @@ namespace BellaVia.Data.Schema
         /// The bool in each table marks whether the field is mandatory (true) or optional (false).
         /// Dictionary.Add throws ArgumentException if a key is repeated. Every id passed in a table
         /// must therefore be distinct. With TryGetStrings, each field whose string was not found
-        /// keeps the default id 0. Two such fields would share key 0, and the second Add would
-        /// throw.
+        /// keeps the default id 0 and is left out of the tables.
         /// </summary>
         public ISchemaValidator Create()
         {
@@ -1095,59 +1094,67 @@ namespace BellaVia.Data.Schema
             // No link fields are added, so the validator always receives an empty link table.
             Dictionary<long, bool> mandatoryLinkFields = new Dictionary<long, bool>();
 
-            mandatoryStringFields.Add(m_PolarityId, true);
-            mandatoryStringFields.Add(m_MsScanModeId, true);
-            mandatoryStringFields.Add(m_MsAcquisitionModeId, true);
-            mandatoryStringFields.Add(m_MsLevelId, true);
-            mandatoryStringFields.Add(m_SpectrumIdId, true);
-            mandatoryStringFields.Add(m_SegmentIdId, true);
-            mandatoryStringFields.Add(m_TimeStampBaseId, true);
-            mandatoryStringFields.Add(m_SystemIdId, true);
-            mandatoryStringFields.Add(m_ProcessModeId, true);
-            mandatoryStringFields.Add(m_UserLevelId, true);
-            mandatoryStringFields.Add(m_SourceTypeId, true);
-            mandatoryStringFields.Add(m_InstrFamilyId, true);
-            mandatoryStringFields.Add(m_AutoMSnTreeIdId, true);
-            mandatoryStringFields.Add(m_AutoMSnNodeIdId, true);
-            mandatoryStringFields.Add(m_AutoMSnParentNodeIdId, true);
-            mandatoryStringFields.Add(m_PeakListSummedSpectraId, true);
-            mandatoryStringFields.Add(m_PeakListParentChargeId, true);
+            AddField(mandatoryStringFields, m_HasPolarity, m_PolarityId, true);
+            AddField(mandatoryStringFields, m_HasMsScanMode, m_MsScanModeId, true);
+            AddField(mandatoryStringFields, m_HasMsAcquisitionMode, m_MsAcquisitionModeId, true);
+            AddField(mandatoryStringFields, m_HasMsLevel, m_MsLevelId, true);
+            AddField(mandatoryStringFields, m_HasSpectrumId, m_SpectrumIdId, true);
+            AddField(mandatoryStringFields, m_HasSegmentId, m_SegmentIdId, true);
+            AddField(mandatoryStringFields, m_HasTimeStampBase, m_TimeStampBaseId, true);
+            AddField(mandatoryStringFields, m_HasSystemId, m_SystemIdId, true);
+            AddField(mandatoryStringFields, m_HasProcessMode, m_ProcessModeId, true);
+            AddField(mandatoryStringFields, m_HasUserLevel, m_UserLevelId, true);
+            AddField(mandatoryStringFields, m_HasSourceType, m_SourceTypeId, true);
+            AddField(mandatoryStringFields, m_HasInstrFamily, m_InstrFamilyId, true);
+            AddField(mandatoryStringFields, m_HasAutoMSnTreeId, m_AutoMSnTreeIdId, true);
+            AddField(mandatoryStringFields, m_HasAutoMSnNodeId, m_AutoMSnNodeIdId, true);
+            AddField(mandatoryStringFields, m_HasAutoMSnParentNodeId, m_AutoMSnParentNodeIdId, true);
+            AddField(mandatoryStringFields, m_HasPeakListSummedSpectra, m_PeakListSummedSpectraId, true);
+            AddField(mandatoryStringFields, m_HasPeakListParentCharge, m_PeakListParentChargeId, true);
 
-            mandatoryNumberFields.Add(m_RetentionTimeId, true);
-            mandatoryNumberFields.Add(m_TicId, true);
-            mandatoryNumberFields.Add(m_IntFirstLineId, true);
-            mandatoryNumberFields.Add(m_IntMaxId, true);
-            mandatoryNumberFields.Add(m_IntMinId, true);
+            AddField(mandatoryNumberFields, m_HasRetentionTime, m_RetentionTimeId, true);
+            AddField(mandatoryNumberFields, m_HasTic, m_TicId, true);
+            AddField(mandatoryNumberFields, m_HasIntFirstLine, m_IntFirstLineId, true);
+            AddField(mandatoryNumberFields, m_HasIntMax, m_IntMaxId, true);
+            AddField(mandatoryNumberFields, m_HasIntMin, m_IntMinId, true);
             // From here on the entries are added with false, so these number fields are optional
             // while the five above are mandatory.
-            mandatoryNumberFields.Add(m_HighResMassId, false);
-            mandatoryNumberFields.Add(m_MeasurementLowId, false);
-            mandatoryNumberFields.Add(m_MeasurementUpId, false);
-            mandatoryNumberFields.Add(m_ParentMass_2Id, false);
+            AddField(mandatoryNumberFields, m_HasHighResMass, m_HighResMassId, false);
+            AddField(mandatoryNumberFields, m_HasMeasurementLow, m_MeasurementLowId, false);
+            AddField(mandatoryNumberFields, m_HasMeasurementUp, m_MeasurementUpId, false);
+            AddField(mandatoryNumberFields, m_HasParentMass_2, m_ParentMass_2Id, false);
 
             // The group below is placed in the date table as it stands; its entries are passed to
             // the validator's second argument.
-            mandatoryDateFields.Add(m_SpectrumTypeKeyGuidId, true);
-            mandatoryDateFields.Add(m_AnalysisNameId, true);
-            mandatoryDateFields.Add(m_DateTimeId, true);
-            mandatoryDateFields.Add(m_OperatorId, true);
-            mandatoryDateFields.Add(m_InstrDescriptionId, true);
-            mandatoryDateFields.Add(m_InstrProgVersionId, true);
-            mandatoryDateFields.Add(m_InstrSerNumberId, true);
-            mandatoryDateFields.Add(m_AcqProgNameId, true);
-            mandatoryDateFields.Add(m_AcqProgVersionId, true);
-            mandatoryDateFields.Add(m_AcqMethodId, true);
-            mandatoryDateFields.Add(m_SampleIdId, true);
-            mandatoryDateFields.Add(m_SampleDescId, true);
-            mandatoryDateFields.Add(m_UserLevelDescId, true);
-            mandatoryDateFields.Add(m_ProcAppDescriptionId, true);
-            mandatoryDateFields.Add(m_ProcMethodId, true);
+            AddField(mandatoryDateFields, m_HasSpectrumTypeKeyGuid, m_SpectrumTypeKeyGuidId, true);
+            AddField(mandatoryDateFields, m_HasAnalysisName, m_AnalysisNameId, true);
+            AddField(mandatoryDateFields, m_HasDateTime, m_DateTimeId, true);
+            AddField(mandatoryDateFields, m_HasOperator, m_OperatorId, true);
+            AddField(mandatoryDateFields, m_HasInstrDescription, m_InstrDescriptionId, true);
+            AddField(mandatoryDateFields, m_HasInstrProgVersion, m_InstrProgVersionId, true);
+            AddField(mandatoryDateFields, m_HasInstrSerNumber, m_InstrSerNumberId, true);
+            AddField(mandatoryDateFields, m_HasAcqProgName, m_AcqProgNameId, true);
+            AddField(mandatoryDateFields, m_HasAcqProgVersion, m_AcqProgVersionId, true);
+            AddField(mandatoryDateFields, m_HasAcqMethod, m_AcqMethodId, true);
+            AddField(mandatoryDateFields, m_HasSampleId, m_SampleIdId, true);
+            AddField(mandatoryDateFields, m_HasSampleDesc, m_SampleDescId, true);
+            AddField(mandatoryDateFields, m_HasUserLevelDesc, m_UserLevelDescId, true);
+            AddField(mandatoryDateFields, m_HasProcAppDescription, m_ProcAppDescriptionId, true);
+            AddField(mandatoryDateFields, m_HasProcMethod, m_ProcMethodId, true);
             // This is the only optional entry in this table.
-            mandatoryDateFields.Add(m_MSMSParentGuidId, false);
+            AddField(mandatoryDateFields, m_HasMSMSParentGuid, m_MSMSParentGuidId, false);
 
             // The tables are handed over without copying here, and this method keeps no reference
             // to them, so each call gives a validator its own set of tables.
             return new MetadataValidatorAida(mandatoryStringFields, mandatoryDateFields, mandatoryNumberFields, mandatoryLinkFields);
+        }
+
+        private static void AddField(Dictionary<long, bool> table, bool has, long id, bool mandatory)
+        {
+            if (has)
+            {
+                table.Add(id, mandatory);
+            }
         }
 
         #endregion
