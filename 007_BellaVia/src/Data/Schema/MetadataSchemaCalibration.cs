@@ -316,14 +316,13 @@ namespace BellaVia.Data.Schema
                 new Dictionary<long, bool>();
 
             // Dictionary.Add throws if two ids are equal. In lookup mode every missing key leaves
-            // its id at 0, so two or more missing keys make this throw; call it only when all Has*
-            // flags are true.
-            requiredDataProperties.Add(m_DateTimeId, true);
-            requiredDataProperties.Add(m_OperatorId, true);
-            requiredDataProperties.Add(m_RootSpectrumIdId, true);
-            requiredDataProperties.Add(m_CalibDateTimeId, true);
-            requiredDataProperties.Add(m_CalibUseCaseId, true);
-            requiredDataProperties.Add(m_CalibResultId, true);
+            // its id at 0, so only ids whose Has* flag is true are added.
+            if (m_HasDateTime) requiredDataProperties.Add(m_DateTimeId, true);
+            if (m_HasOperator) requiredDataProperties.Add(m_OperatorId, true);
+            if (m_HasRootSpectrumId) requiredDataProperties.Add(m_RootSpectrumIdId, true);
+            if (m_HasCalibDateTime) requiredDataProperties.Add(m_CalibDateTimeId, true);
+            if (m_HasCalibUseCase) requiredDataProperties.Add(m_CalibUseCaseId, true);
+            if (m_HasCalibResult) requiredDataProperties.Add(m_CalibResultId, true);
 
             Dictionary<long, bool> allowedDataProperties =
                 new Dictionary<long, bool>();
@@ -331,7 +330,7 @@ namespace BellaVia.Data.Schema
             Dictionary<long, bool> allowedSourceProperties =
                 new Dictionary<long, bool>();
 
-            // Six required data properties and no allowed ones; the sample and source sets stay
+            // Up to six required data properties and no allowed ones; the sample and source sets stay
             // empty.
             return new MetadataValidatorCalibration(
                 allowedSampleProperties, requiredDataProperties, allowedDataProperties, allowedSourceProperties);
