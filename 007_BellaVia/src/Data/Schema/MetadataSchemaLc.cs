@@ -217,16 +217,16 @@ namespace BellaVia.Data.Schema
                 new Dictionary<long, bool>();
 
             // allowed sample entries
-            allowedSampleProperties.Add(m_TraceIdId, true);
-            // Throws if both trace and source ids are 0, which happens in lookup mode when neither
-            // key is registered.
-            allowedSampleProperties.Add(m_SourceIdId, true);
+            // In lookup mode a key that is not registered keeps id 0, so only ids whose Has flag
+            // is true are added.
+            if (m_HasTraceId) allowedSampleProperties.Add(m_TraceIdId, true);
+            if (m_HasSourceId) allowedSampleProperties.Add(m_SourceIdId, true);
 
             Dictionary<long, bool> allowedDataProperties =
                 new Dictionary<long, bool>();
             // Retention time goes into a separate dictionary, so a 0 id here cannot collide with
             // the sample ids.
-            allowedDataProperties.Add(m_RetentionTimeId, true);
+            if (m_HasRetentionTime) allowedDataProperties.Add(m_RetentionTimeId, true);
 
             Dictionary<long, bool> allowedSourceProperties =
                 new Dictionary<long, bool>();
