@@ -115,6 +115,15 @@ namespace BellaVia.Tests
                 var provider = (IMetadataIdProvider)unit;
                 var factory = new SchemaFactory();
                 Assert.False(((IMetadataSchemaLc)factory.Create(provider, GuidConstant.SchemaLc.Value, RegistrationMode.ReadOnly)).HasTraceId);
+                // Schemas looked up before their strings are registered give validators that ask for nothing.
+                var none = new List<long>();
+                foreach (GuidConstant schemaGuid in new[] { GuidConstant.SchemaAida, GuidConstant.SchemaMaldi, GuidConstant.SchemaLc, GuidConstant.SchemaCalibration })
+                {
+                    var unresolved = ((BellaVia.Data.Schema.ISchemaValidatorFactory)factory.Create(provider, schemaGuid.Value, RegistrationMode.ReadOnly)).Create();
+                    unresolved.ValidateParameterInts(none);
+                    unresolved.ValidateParameterStrings(none);
+                    unresolved.ValidateParameterDoubles(none);
+                }
                 foreach (GuidConstant schemaGuid in new[] { GuidConstant.SchemaAida, GuidConstant.SchemaMaldi, GuidConstant.SchemaLc, GuidConstant.SchemaCalibration, GuidConstant.SchemaBlobResult })
                 {
                     ISchemaBase registered = factory.Create(provider, schemaGuid.Value, RegistrationMode.RegisterOnDemand);

@@ -984,57 +984,57 @@ namespace BellaVia.Data.Schema
 
 
             // Exposed searchable key names
-            searchKeysExposed.Add(this.m_PolarityId, true);
-            // All ids are added without checking their Has flags. In a partially loaded schema,
+            if (m_HasPolarity) searchKeysExposed.Add(this.m_PolarityId, true);
+            // Each id is added only when its Has flag is true. In a partially loaded schema,
             // several missing tags share the default id 0, and a second Add of 0 to the same
-            // dictionary throws ArgumentException.
-            searchKeysExposed.Add(this.m_MsAcquisitionModeId, true);
-            searchKeysExposed.Add(this.m_MsLevelId, true);
-            searchKeysExposed.Add(this.m_InstrFamilyId, true);
-            searchKeysExposed.Add(this.m_PeakListSummedSpectraId, true);
-            searchKeysExposed.Add(this.m_PeakListParentChargeId, true);
-            searchKeysExposed.Add(this.m_PeakListParentMassId, true);
-            searchKeysExposed.Add(this.m_PeakListProgramNameId, true);
-            searchKeysExposed.Add(this.m_PeakListProgramVersionId, true);
-            searchKeysExposed.Add(this.m_PeakListRootSpectrumIdId, true);
-            searchKeysExposed.Add(this.m_ExpNumberId, true);
-            searchKeysExposed.Add(this.m_ShotCountId, true);
-            searchKeysExposed.Add(this.m_LaserFocusId, true);
+            // dictionary would throw ArgumentException.
+            if (m_HasMsAcquisitionMode) searchKeysExposed.Add(this.m_MsAcquisitionModeId, true);
+            if (m_HasMsLevel) searchKeysExposed.Add(this.m_MsLevelId, true);
+            if (m_HasInstrFamily) searchKeysExposed.Add(this.m_InstrFamilyId, true);
+            if (m_HasPeakListSummedSpectra) searchKeysExposed.Add(this.m_PeakListSummedSpectraId, true);
+            if (m_HasPeakListParentCharge) searchKeysExposed.Add(this.m_PeakListParentChargeId, true);
+            if (m_HasPeakListParentMass) searchKeysExposed.Add(this.m_PeakListParentMassId, true);
+            if (m_HasPeakListProgramName) searchKeysExposed.Add(this.m_PeakListProgramNameId, true);
+            if (m_HasPeakListProgramVersion) searchKeysExposed.Add(this.m_PeakListProgramVersionId, true);
+            if (m_HasPeakListRootSpectrumId) searchKeysExposed.Add(this.m_PeakListRootSpectrumIdId, true);
+            if (m_HasExpNumber) searchKeysExposed.Add(this.m_ExpNumberId, true);
+            if (m_HasShotCount) searchKeysExposed.Add(this.m_ShotCountId, true);
+            if (m_HasLaserFocus) searchKeysExposed.Add(this.m_LaserFocusId, true);
             // The bool value is passed on to the validator as a per-key flag. Here IsCalibrant is
             // the only exposed key set to false.
-            searchKeysExposed.Add(this.m_IsCalibrantId, false);
+            if (m_HasIsCalibrant) searchKeysExposed.Add(this.m_IsCalibrantId, false);
 
             // Top-level searchable numbers
-            searchKeysTopFrac.Add(this.m_TicId, true);
+            if (m_HasTic) searchKeysTopFrac.Add(this.m_TicId, true);
             // In this group, ParentMass_2 and RetentionTime carry false, while the other numeric
             // keys carry true.
-            searchKeysTopFrac.Add(this.m_ParentMass_2Id, false);
-            searchKeysTopFrac.Add(this.m_LaserAttenId, true);
-            searchKeysTopFrac.Add(this.m_LaserRepRateId, true);
-            searchKeysTopFrac.Add(this.m_RetentionTimeId, false);
+            if (m_HasParentMass_2) searchKeysTopFrac.Add(this.m_ParentMass_2Id, false);
+            if (m_HasLaserAtten) searchKeysTopFrac.Add(this.m_LaserAttenId, true);
+            if (m_HasLaserRepRate) searchKeysTopFrac.Add(this.m_LaserRepRateId, true);
+            if (m_HasRetentionTime) searchKeysTopFrac.Add(this.m_RetentionTimeId, false);
 
 
             // Exposed non-searchable names
-            searchKeysToTagAccessible.Add(this.m_MsSpectrumTypeId, true);
-            searchKeysToTagAccessible.Add(this.m_DateTimeId, true);
-            searchKeysToTagAccessible.Add(this.m_CalibDateTimeId, true);
-            searchKeysToTagAccessible.Add(this.m_OperatorId, true);
-            searchKeysToTagAccessible.Add(this.m_InstrSerNumberId, true);
-            searchKeysToTagAccessible.Add(this.m_AcqProgNameId, true);
-            searchKeysToTagAccessible.Add(this.m_AcqProgVersionId, true);
-            searchKeysToTagAccessible.Add(this.m_AcqMethodId, true);
-            searchKeysToTagAccessible.Add(this.m_SampleIdId, true);
-            searchKeysToTagAccessible.Add(this.m_SampleDescId, true);
+            if (m_HasMsSpectrumType) searchKeysToTagAccessible.Add(this.m_MsSpectrumTypeId, true);
+            if (m_HasDateTime) searchKeysToTagAccessible.Add(this.m_DateTimeId, true);
+            if (m_HasCalibDateTime) searchKeysToTagAccessible.Add(this.m_CalibDateTimeId, true);
+            if (m_HasOperator) searchKeysToTagAccessible.Add(this.m_OperatorId, true);
+            if (m_HasInstrSerNumber) searchKeysToTagAccessible.Add(this.m_InstrSerNumberId, true);
+            if (m_HasAcqProgName) searchKeysToTagAccessible.Add(this.m_AcqProgNameId, true);
+            if (m_HasAcqProgVersion) searchKeysToTagAccessible.Add(this.m_AcqProgVersionId, true);
+            if (m_HasAcqMethod) searchKeysToTagAccessible.Add(this.m_AcqMethodId, true);
+            if (m_HasSampleId) searchKeysToTagAccessible.Add(this.m_SampleIdId, true);
+            if (m_HasSampleDesc) searchKeysToTagAccessible.Add(this.m_SampleDescId, true);
             // In this group, MSMSParentGuid and both user comments carry false, while every other
             // accessible key carries true.
-            searchKeysToTagAccessible.Add(this.m_MSMSParentGuidId, false);
-            searchKeysToTagAccessible.Add(this.m_ChipNumberId, true);
-            searchKeysToTagAccessible.Add(this.m_SpotNumberId, true);
-            searchKeysToTagAccessible.Add(this.m_TargetIdId, true);
-            searchKeysToTagAccessible.Add(this.m_RunIdId, true);
-            searchKeysToTagAccessible.Add(this.m_AbsSampleCarrierPositionId, true);
-            searchKeysToTagAccessible.Add(this.m_UserComment1Id, false);
-            searchKeysToTagAccessible.Add(this.m_UserComment2Id, false);
+            if (m_HasMSMSParentGuid) searchKeysToTagAccessible.Add(this.m_MSMSParentGuidId, false);
+            if (m_HasChipNumber) searchKeysToTagAccessible.Add(this.m_ChipNumberId, true);
+            if (m_HasSpotNumber) searchKeysToTagAccessible.Add(this.m_SpotNumberId, true);
+            if (m_HasTargetId) searchKeysToTagAccessible.Add(this.m_TargetIdId, true);
+            if (m_HasRunId) searchKeysToTagAccessible.Add(this.m_RunIdId, true);
+            if (m_HasAbsSampleCarrierPosition) searchKeysToTagAccessible.Add(this.m_AbsSampleCarrierPositionId, true);
+            if (m_HasUserComment1) searchKeysToTagAccessible.Add(this.m_UserComment1Id, false);
+            if (m_HasUserComment2) searchKeysToTagAccessible.Add(this.m_UserComment2Id, false);
 
             // The validator gets its own four dictionaries, built fresh on each call. Changing
             // them afterwards does not affect any other validator created by this method.
