@@ -47,6 +47,12 @@ namespace BellaVia.Tests
             Assert.Equal(new[] { 1, 2, 3 }, back.IntArrayValues[0].Value);
             Assert.Null(back.StringArrayValues);
             Assert.Equal(new[] { 0.25 }, back.DoubleArrayValues[0].Value);
+            using (var dir = new TempDir())
+            {
+                using (var writeOnly = new FileStream(dir.Sub("dto.bin"), FileMode.Create, FileAccess.Write))
+                    new BellaViaFormatter(new DtoFactory()).Serialize(writeOnly, dto);
+                Assert.Equal(Write(dto), File.ReadAllBytes(dir.Sub("dto.bin")));
+            }
 
             var test31 = new Test31(7, new[] { 8 }, "nine", 1.5f, 11u, new uint[] { 12 }, Guid.NewGuid(), new Test2(2.5, new Test1()));
             Assert.Equal(Write(test31), Write(Read(Write(test31))));

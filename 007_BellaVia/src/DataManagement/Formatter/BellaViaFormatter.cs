@@ -69,7 +69,7 @@ namespace BellaVia.DataManagement.Formatter
 
         private void CheckStream(Stream stream, bool writable)
         {
-            if (!stream.CanRead)
+            if (!writable && !stream.CanRead)
             {
                 throw new InvalidOperationException("Stream not readable");
             }
