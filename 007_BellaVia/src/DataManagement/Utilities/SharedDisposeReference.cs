@@ -36,7 +36,7 @@ namespace BellaVia.DataManagement.Utilities {
       // reported during process shutdown or AppDomain unload, because the finalizer then runs
       // anyway.
       if (m_Counter > 0 && !Environment.HasShutdownStarted && !AppDomain.CurrentDomain.IsFinalizingForUnload()) {
-        throw new InvalidOperationException("AddRef/Release do not match for " + typeof(T).Name + " - " + m_Counter.ToString() + " references left");
+        m_Log.Error("AddRef/Release do not match for " + typeof(T).Name + " - " + m_Counter.ToString() + " references left");
       }
     }
 
