@@ -19,9 +19,15 @@ namespace BellaVia.Storage
         #region Read / Write Compressed Binary
         public void Read(Stream readStream)
         {
-            // A single Read is trusted to fill the buffer; a stream that returns fewer bytes in
-            // one call makes this throw even if more would follow.
+            // Reads repeatedly until the buffer is full; a stream that ends before the buffer
+            // is filled makes this throw.
             int bytesRead = readStream.Read(m_Blob, 0, m_Blob.Length);
+            int chunk = bytesRead;
+            while (chunk > 0 && bytesRead < m_Blob.Length)
+            {
+                chunk = readStream.Read(m_Blob, bytesRead, m_Blob.Length - bytesRead);
+                bytesRead += chunk;
+            }
             if (m_Blob.Length != bytesRead)
             {
                 string strErrMsg = string.Format(Properties.Resources.ResBlobRW_SizeMismatch, m_Blob.Length, bytesRead);
