@@ -229,84 +229,85 @@ namespace BellaVia.Storage {
 
       //optimistic lock, we do NOT take the container ticket because it is fresh at the moment of reading the vast amount of data
       m_ImplConfig.ProjectLockHandling.LockProject();
+      try {
+        //close stream for writing if open
+        uint streamId;
+        // The RW stream must be closed and unlocked first. Otherwise the loop below finds it locked
+        // and aborts.
+        if (m_ContainerStreamRW != null) {
+          streamId = m_ContainerStreamRW.StreamID;
+          m_ContainerStreamRW.Dispose();
+          m_ImplConfig.StreamMgr.UnlockStream(streamId);
 
-      //close stream for writing if open
-      uint streamId;
-      // The RW stream must be closed and unlocked first. Otherwise the loop below finds it locked
-      // and aborts.
-      if (m_ContainerStreamRW != null) {
-        streamId = m_ContainerStreamRW.StreamID;
-        m_ContainerStreamRW.Dispose();
-        m_ImplConfig.StreamMgr.UnlockStream(streamId);
-
-        //remove it from the read only dictionary too
-        m_DicIdContainerStream.Remove(streamId);
-      }
-
-      Dictionary<uint, StreamState> dicStreamIDs = m_ImplConfig.StreamMgr.GetStreamStatesForSandbox(m_SandboxGuid);
-
-      //iterate over all sandbox streams
-      foreach (KeyValuePair<uint, StreamState> kvpStreamIDState in dicStreamIDs) {
-        // A stream still locked by another writer cannot be shrunk, so the whole shrink stops
-        // here.
-        if (StreamState.IsLocked == kvpStreamIDState.Value) {
-          throw new InvalidOperationException(string.Format(Resources.ResContainer_InvalidStreamState, kvpStreamIDState.Key));
+          //remove it from the read only dictionary too
+          m_DicIdContainerStream.Remove(streamId);
         }
-        m_Log.Info(string.Format(Resources.ResContainer_Shrink, kvpStreamIDState.Key));
 
-        //check if it is worthwhile to shrink at all
-        m_ImplConfig.ContainerStreamFactory.CheckNoJournalStream(kvpStreamIDState.Key);
-        m_ImplConfig.ContainerStreamFactory.CheckSizeForShrink(kvpStreamIDState.Key);
+        Dictionary<uint, StreamState> dicStreamIDs = m_ImplConfig.StreamMgr.GetStreamStatesForSandbox(m_SandboxGuid);
 
-        //shrink the stream to the journal stream (while reading from the original stream)
-        try {
-          //open shrink journal stream
-          ContainerStream containerStream = GetContainerStreamR(kvpStreamIDState.Key);
+        //iterate over all sandbox streams
+        foreach (KeyValuePair<uint, StreamState> kvpStreamIDState in dicStreamIDs) {
+          // A stream still locked by another writer cannot be shrunk, so the whole shrink stops
+          // here.
+          if (StreamState.IsLocked == kvpStreamIDState.Value) {
+            throw new InvalidOperationException(string.Format(Resources.ResContainer_InvalidStreamState, kvpStreamIDState.Key));
+          }
+          m_Log.Info(string.Format(Resources.ResContainer_Shrink, kvpStreamIDState.Key));
+
+          //check if it is worthwhile to shrink at all
+          m_ImplConfig.ContainerStreamFactory.CheckNoJournalStream(kvpStreamIDState.Key);
+          m_ImplConfig.ContainerStreamFactory.CheckSizeForShrink(kvpStreamIDState.Key);
+
+          //shrink the stream to the journal stream (while reading from the original stream)
+          try {
+            //open shrink journal stream
+            ContainerStream containerStream = GetContainerStreamR(kvpStreamIDState.Key);
           
-          //create for every new single database a read only transaction
-          //to keep them open
-          containerStream.StartTransaction();
+            //create for every new single database a read only transaction
+            //to keep them open
+            containerStream.StartTransaction();
 
-          //create journal stream
-          IHashableStreamFactory hashableData = m_ImplConfig.HashStreamFactoryFactory.Create(containerStream.GuidChecksum);
-          Stream streamJournal = m_ImplConfig.ContainerStreamFactory.CreateJournalWriteStream(kvpStreamIDState.Key);
-          HashableStream hashableStreamJournal = hashableData.Create(streamJournal);
-          HashableRangeStream hashableRangeStreamJournal = m_ImplConfig.HashRangeStreamFactory.Create(hashableStreamJournal);
-          HashableBinaryWriter hashableBinaryWriterJournal = new HashableBinaryWriter(hashableRangeStreamJournal);
+            //create journal stream
+            IHashableStreamFactory hashableData = m_ImplConfig.HashStreamFactoryFactory.Create(containerStream.GuidChecksum);
+            Stream streamJournal = m_ImplConfig.ContainerStreamFactory.CreateJournalWriteStream(kvpStreamIDState.Key);
+            HashableStream hashableStreamJournal = hashableData.Create(streamJournal);
+            HashableRangeStream hashableRangeStreamJournal = m_ImplConfig.HashRangeStreamFactory.Create(hashableStreamJournal);
+            HashableBinaryWriter hashableBinaryWriterJournal = new HashableBinaryWriter(hashableRangeStreamJournal);
 
-          //create hash checksum stream for container (no data is written to the container stream)
-          HashableStream hashableStreamContainer = hashableData.Create(Stream.Null);
+            //create hash checksum stream for container (no data is written to the container stream)
+            HashableStream hashableStreamContainer = hashableData.Create(Stream.Null);
 
-          //go over all single databases
-          containerStream.TransferBlobData(hashableBinaryWriterJournal, hashableStreamContainer);
+            //go over all single databases
+            containerStream.TransferBlobData(hashableBinaryWriterJournal, hashableStreamContainer);
 
-          //close and flush the container stream
-          containerStream.CommitTransaction();
-          //loose all reads
-          containerStream.Dispose();
-          hashableBinaryWriterJournal.Close();
-          m_ImplConfig.ContainerStreamFactory.CommitJournalWriteStream(kvpStreamIDState.Key);
+            //close and flush the container stream
+            containerStream.CommitTransaction();
+            //loose all reads
+            containerStream.Dispose();
+            hashableBinaryWriterJournal.Close();
+            m_ImplConfig.ContainerStreamFactory.CommitJournalWriteStream(kvpStreamIDState.Key);
 
-          //shrink the single databases
-          containerStream.ShrinkSingleDatabase();
-        } catch (Exception ex) {
-          m_Log.Fatal(string.Format(Resources.ResContainer_ShrinkFailed, kvpStreamIDState.Key), ex);
-          //routine is inappropriate, container files needs to deleted by hand because they are inconsistent
-          //if error is appeared in shrinking the stream then no stream should be open afterwards
-          m_DicIdContainerStream.Clear();
-          throw;
+            //shrink the single databases
+            containerStream.ShrinkSingleDatabase();
+          } catch (Exception ex) {
+            m_Log.Fatal(string.Format(Resources.ResContainer_ShrinkFailed, kvpStreamIDState.Key), ex);
+            //routine is inappropriate, container files needs to deleted by hand because they are inconsistent
+            //if error is appeared in shrinking the stream then no stream should be open afterwards
+            m_DicIdContainerStream.Clear();
+            throw;
+          }
+        }
+      } finally {
+        //close all read streams
+        m_DicIdContainerStream.Clear();
+
+        m_ImplConfig.ProjectLockHandling.UnlockProject();
+
+        // The RW stream is reopened, which may yield a new stream id after the shrink.
+        if (SandboxModeValue.ReadWrite == m_Mode) {
+          InitRWStream(out m_ContainerStreamRW);
         }
       }
-
-      //close all read streams
-      m_DicIdContainerStream.Clear();
-
-      m_ImplConfig.ProjectLockHandling.UnlockProject();
-
-      // The RW stream is reopened, which may yield a new stream id after the shrink.
-      if (SandboxModeValue.ReadWrite == m_Mode) {
-        InitRWStream(out m_ContainerStreamRW);
-      }      
     }
 
     /// <summary>
