@@ -76,6 +76,8 @@ namespace BellaVia.Storage
             }
             catch (Exception e)
             {
+                // No session footer is appended to a stream that could not be opened.
+                m_SessionFooterWritten = true;
                 Dispose(true);
                 m_Log.Error(Resources.ResCStream_CannotOpenReadWrite, e);
                 throw;
