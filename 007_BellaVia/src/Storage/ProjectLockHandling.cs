@@ -165,7 +165,7 @@ namespace BellaVia.Storage
 
             if (!lockedSuccessful)
             {
-                LockTheLockerForNonexclusiveRead();
+                LockTheLockerForNonexclusiveReadNoThrow();
                 return false;
             }
             return true;
