@@ -480,9 +480,10 @@ namespace BellaVia.Storage {
 				throw;
 			}
 
+			Dictionary<string, FileStream> filesOfSandbox = null;
 			try {
 				// try to open all the files at once with FileShare.None - if one open fails, close all, throw exception
-				Dictionary<string, FileStream> filesOfSandbox =
+				filesOfSandbox =
 					OpenAllFilesOfSandboxForExclusiveRead(ref sandboxToDelete, streamsOfSandbox);
 
 				RemoveAllReadOnlyFlags(filesOfSandbox);
@@ -504,6 +505,14 @@ namespace BellaVia.Storage {
 					kvp.Value.Dispose();
 					File.Delete(kvp.Key);
 				}
+			} catch (Exception) {
+				if (filesOfSandbox != null) {
+					foreach (KeyValuePair<string, FileStream> kvp in filesOfSandbox) {
+						kvp.Value.Dispose();
+					}
+				}
+				UnLockStreamsOfSandbox(streamsOfSandbox);
+				throw;
 			} finally {
 				m_srProjectLockHandling.Get.UnlockProject();
 				m_srStreamMgr.Get.RefreshListOfSingleDbs();
