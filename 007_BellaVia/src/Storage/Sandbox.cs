@@ -820,6 +820,10 @@ namespace BellaVia.Storage
                 catch (Exception ex)
                 {
                     Debug.WriteLine("StartTransaction retry: " + ex.Message);
+                    if (i >= 99)
+                    {
+                        throw;
+                    }
                     // Wait for other possibly writing thread to finish
                     System.Threading.Thread.Sleep(10 + (i * 20));
                     continue;
