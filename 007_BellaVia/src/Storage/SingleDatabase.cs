@@ -685,6 +685,7 @@ namespace BellaVia.Storage
                     if (outstandingTransaction)
                     {
                         m_DatabaseCommon.RollbackTransaction();
+                        outstandingTransaction = false;
                     }
                     throw;
                 }
