@@ -112,9 +112,9 @@ internal class RangeStreamImpl : RangeStream {
         if (m_HasReadRange) {
             // Bytes left in the window; for example, begin 100, length 50 and underlying position
             // 130 leave 20. A cast to int would overflow for windows over 2 GB.
-            int remainingBytes = (int)(m_ReadRangeLength + m_ReadRangeBegin - m_Stream.Position);
+            long remainingBytes = m_ReadRangeLength + m_ReadRangeBegin - m_Stream.Position;
             if (count > remainingBytes) {
-                rv = m_Stream.Read(buffer, offset, remainingBytes);
+                rv = m_Stream.Read(buffer, offset, (int)remainingBytes);
             } else {
                 rv = m_Stream.Read(buffer, offset, count);
             }
