@@ -1,7 +1,7 @@
 /*
  * Stand-in for a compressor plug-in (COMPRESSOR_<guid>.dll) on Linux: a real lossless
  * compression of the element bytes with zlib's deflate, for all five element types. It exports
- * the C interface that BELLAVIA.COMPRESSION.CompressorProxy (005_BellaViaDataCompression) writes
+ * the C interface that BELLAVIA.COMPRESSION.CompressorProxy (BellaViaDataCompression) writes
  * down. A compressed block is the element count (8 bytes, little-endian) followed by the zlib
  * stream of the elements' bytes.
  */
