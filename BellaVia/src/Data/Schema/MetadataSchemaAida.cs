@@ -1088,65 +1088,65 @@ namespace BellaVia.Data.Schema
         /// </summary>
         public ISchemaValidator Create()
         {
+            Dictionary<long, bool> mandatoryIntFields = new Dictionary<long, bool>();
             Dictionary<long, bool> mandatoryStringFields = new Dictionary<long, bool>();
-            Dictionary<long, bool> mandatoryDateFields = new Dictionary<long, bool>();
-            Dictionary<long, bool> mandatoryNumberFields = new Dictionary<long, bool>();
-            // No link fields are added, so the validator always receives an empty link table.
-            Dictionary<long, bool> mandatoryLinkFields = new Dictionary<long, bool>();
+            Dictionary<long, bool> mandatoryDoubleFields = new Dictionary<long, bool>();
+            // No blob fields are added, so the validator always receives an empty blob table.
+            Dictionary<long, bool> mandatoryBlobFields = new Dictionary<long, bool>();
 
-            AddField(mandatoryStringFields, m_HasPolarity, m_PolarityId, true);
-            AddField(mandatoryStringFields, m_HasMsScanMode, m_MsScanModeId, true);
-            AddField(mandatoryStringFields, m_HasMsAcquisitionMode, m_MsAcquisitionModeId, true);
-            AddField(mandatoryStringFields, m_HasMsLevel, m_MsLevelId, true);
-            AddField(mandatoryStringFields, m_HasSpectrumId, m_SpectrumIdId, true);
-            AddField(mandatoryStringFields, m_HasSegmentId, m_SegmentIdId, true);
-            AddField(mandatoryStringFields, m_HasTimeStampBase, m_TimeStampBaseId, true);
-            AddField(mandatoryStringFields, m_HasSystemId, m_SystemIdId, true);
-            AddField(mandatoryStringFields, m_HasProcessMode, m_ProcessModeId, true);
-            AddField(mandatoryStringFields, m_HasUserLevel, m_UserLevelId, true);
-            AddField(mandatoryStringFields, m_HasSourceType, m_SourceTypeId, true);
-            AddField(mandatoryStringFields, m_HasInstrFamily, m_InstrFamilyId, true);
-            AddField(mandatoryStringFields, m_HasAutoMSnTreeId, m_AutoMSnTreeIdId, true);
-            AddField(mandatoryStringFields, m_HasAutoMSnNodeId, m_AutoMSnNodeIdId, true);
-            AddField(mandatoryStringFields, m_HasAutoMSnParentNodeId, m_AutoMSnParentNodeIdId, true);
-            AddField(mandatoryStringFields, m_HasPeakListSummedSpectra, m_PeakListSummedSpectraId, true);
-            AddField(mandatoryStringFields, m_HasPeakListParentCharge, m_PeakListParentChargeId, true);
+            AddField(mandatoryIntFields, m_HasPolarity, m_PolarityId, true);
+            AddField(mandatoryIntFields, m_HasMsScanMode, m_MsScanModeId, true);
+            AddField(mandatoryIntFields, m_HasMsAcquisitionMode, m_MsAcquisitionModeId, true);
+            AddField(mandatoryIntFields, m_HasMsLevel, m_MsLevelId, true);
+            AddField(mandatoryIntFields, m_HasSpectrumId, m_SpectrumIdId, true);
+            AddField(mandatoryIntFields, m_HasSegmentId, m_SegmentIdId, true);
+            AddField(mandatoryIntFields, m_HasTimeStampBase, m_TimeStampBaseId, true);
+            AddField(mandatoryIntFields, m_HasSystemId, m_SystemIdId, true);
+            AddField(mandatoryIntFields, m_HasProcessMode, m_ProcessModeId, true);
+            AddField(mandatoryIntFields, m_HasUserLevel, m_UserLevelId, true);
+            AddField(mandatoryIntFields, m_HasSourceType, m_SourceTypeId, true);
+            AddField(mandatoryIntFields, m_HasInstrFamily, m_InstrFamilyId, true);
+            AddField(mandatoryIntFields, m_HasAutoMSnTreeId, m_AutoMSnTreeIdId, true);
+            AddField(mandatoryIntFields, m_HasAutoMSnNodeId, m_AutoMSnNodeIdId, true);
+            AddField(mandatoryIntFields, m_HasAutoMSnParentNodeId, m_AutoMSnParentNodeIdId, true);
+            AddField(mandatoryIntFields, m_HasPeakListSummedSpectra, m_PeakListSummedSpectraId, true);
+            AddField(mandatoryIntFields, m_HasPeakListParentCharge, m_PeakListParentChargeId, true);
 
-            AddField(mandatoryNumberFields, m_HasRetentionTime, m_RetentionTimeId, true);
-            AddField(mandatoryNumberFields, m_HasTic, m_TicId, true);
-            AddField(mandatoryNumberFields, m_HasIntFirstLine, m_IntFirstLineId, true);
-            AddField(mandatoryNumberFields, m_HasIntMax, m_IntMaxId, true);
-            AddField(mandatoryNumberFields, m_HasIntMin, m_IntMinId, true);
-            // From here on the entries are added with false, so these number fields are optional
+            AddField(mandatoryDoubleFields, m_HasRetentionTime, m_RetentionTimeId, true);
+            AddField(mandatoryDoubleFields, m_HasTic, m_TicId, true);
+            AddField(mandatoryDoubleFields, m_HasIntFirstLine, m_IntFirstLineId, true);
+            AddField(mandatoryDoubleFields, m_HasIntMax, m_IntMaxId, true);
+            AddField(mandatoryDoubleFields, m_HasIntMin, m_IntMinId, true);
+            // From here on the entries are added with false, so these double fields are optional
             // while the five above are mandatory.
-            AddField(mandatoryNumberFields, m_HasHighResMass, m_HighResMassId, false);
-            AddField(mandatoryNumberFields, m_HasMeasurementLow, m_MeasurementLowId, false);
-            AddField(mandatoryNumberFields, m_HasMeasurementUp, m_MeasurementUpId, false);
-            AddField(mandatoryNumberFields, m_HasParentMass_2, m_ParentMass_2Id, false);
+            AddField(mandatoryDoubleFields, m_HasHighResMass, m_HighResMassId, false);
+            AddField(mandatoryDoubleFields, m_HasMeasurementLow, m_MeasurementLowId, false);
+            AddField(mandatoryDoubleFields, m_HasMeasurementUp, m_MeasurementUpId, false);
+            AddField(mandatoryDoubleFields, m_HasParentMass_2, m_ParentMass_2Id, false);
 
-            // The group below is placed in the date table as it stands; its entries are passed to
+            // The group below is placed in the string table; its entries are passed to
             // the validator's second argument.
-            AddField(mandatoryDateFields, m_HasSpectrumTypeKeyGuid, m_SpectrumTypeKeyGuidId, true);
-            AddField(mandatoryDateFields, m_HasAnalysisName, m_AnalysisNameId, true);
-            AddField(mandatoryDateFields, m_HasDateTime, m_DateTimeId, true);
-            AddField(mandatoryDateFields, m_HasOperator, m_OperatorId, true);
-            AddField(mandatoryDateFields, m_HasInstrDescription, m_InstrDescriptionId, true);
-            AddField(mandatoryDateFields, m_HasInstrProgVersion, m_InstrProgVersionId, true);
-            AddField(mandatoryDateFields, m_HasInstrSerNumber, m_InstrSerNumberId, true);
-            AddField(mandatoryDateFields, m_HasAcqProgName, m_AcqProgNameId, true);
-            AddField(mandatoryDateFields, m_HasAcqProgVersion, m_AcqProgVersionId, true);
-            AddField(mandatoryDateFields, m_HasAcqMethod, m_AcqMethodId, true);
-            AddField(mandatoryDateFields, m_HasSampleId, m_SampleIdId, true);
-            AddField(mandatoryDateFields, m_HasSampleDesc, m_SampleDescId, true);
-            AddField(mandatoryDateFields, m_HasUserLevelDesc, m_UserLevelDescId, true);
-            AddField(mandatoryDateFields, m_HasProcAppDescription, m_ProcAppDescriptionId, true);
-            AddField(mandatoryDateFields, m_HasProcMethod, m_ProcMethodId, true);
+            AddField(mandatoryStringFields, m_HasSpectrumTypeKeyGuid, m_SpectrumTypeKeyGuidId, true);
+            AddField(mandatoryStringFields, m_HasAnalysisName, m_AnalysisNameId, true);
+            AddField(mandatoryStringFields, m_HasDateTime, m_DateTimeId, true);
+            AddField(mandatoryStringFields, m_HasOperator, m_OperatorId, true);
+            AddField(mandatoryStringFields, m_HasInstrDescription, m_InstrDescriptionId, true);
+            AddField(mandatoryStringFields, m_HasInstrProgVersion, m_InstrProgVersionId, true);
+            AddField(mandatoryStringFields, m_HasInstrSerNumber, m_InstrSerNumberId, true);
+            AddField(mandatoryStringFields, m_HasAcqProgName, m_AcqProgNameId, true);
+            AddField(mandatoryStringFields, m_HasAcqProgVersion, m_AcqProgVersionId, true);
+            AddField(mandatoryStringFields, m_HasAcqMethod, m_AcqMethodId, true);
+            AddField(mandatoryStringFields, m_HasSampleId, m_SampleIdId, true);
+            AddField(mandatoryStringFields, m_HasSampleDesc, m_SampleDescId, true);
+            AddField(mandatoryStringFields, m_HasUserLevelDesc, m_UserLevelDescId, true);
+            AddField(mandatoryStringFields, m_HasProcAppDescription, m_ProcAppDescriptionId, true);
+            AddField(mandatoryStringFields, m_HasProcMethod, m_ProcMethodId, true);
             // This is the only optional entry in this table.
-            AddField(mandatoryDateFields, m_HasMSMSParentGuid, m_MSMSParentGuidId, false);
+            AddField(mandatoryStringFields, m_HasMSMSParentGuid, m_MSMSParentGuidId, false);
 
             // The tables are handed over without copying here, and this method keeps no reference
             // to them, so each call gives a validator its own set of tables.
-            return new MetadataValidatorAida(mandatoryStringFields, mandatoryDateFields, mandatoryNumberFields, mandatoryLinkFields);
+            return new MetadataValidatorAida(mandatoryIntFields, mandatoryStringFields, mandatoryDoubleFields, mandatoryBlobFields);
         }
 
         private static void AddField(Dictionary<long, bool> table, bool has, long id, bool mandatory)
