@@ -186,8 +186,10 @@ namespace BellaVia.Tests
         public void RecursiveAndDelayedRemovalAndShrink()
         {
             var spectrum = new ObjectResourceType(ResourceTypeValue.Spectrum);
+            Guid sandboxGuid;
             using (ISandbox sandbox = m_Project.CreateSandbox(m_Factory.MetadataFactory.Create(), null, Source()))
             {
+                sandboxGuid = sandbox.SandboxGuid;
                 sandbox.OptimizeForWrite();
                 Guid parent = sandbox.AddObject(spectrum, new Bytes(new byte[5000]), null, null);
                 Guid child = sandbox.AddObject(spectrum, new Bytes(new byte[10]), null, new[] { new GuidRelation(parent, RelationTypeValue.ChildToParent) });
@@ -215,6 +217,16 @@ namespace BellaVia.Tests
             }
             m_Project.DoDelayedDeletion();
             m_Project.Shrink();
+
+            // The chained session footers of earlier sessions come out of a shrink unchanged.
+            string file = Directory.GetFiles(m_Dir.Path, "*.mcf").Single();
+            byte[] sessions = File.ReadAllBytes(file);
+            using (ISandbox sandbox = m_Project.OpenSandbox(sandboxGuid, SandboxModeValue.ReadWrite))
+            {
+                sandbox.RemoveObject(sandbox.AddObject(spectrum, new Bytes(new byte[5000]), null, null));
+                sandbox.Shrink();
+            }
+            Assert.Equal(sessions, File.ReadAllBytes(file).Take(sessions.Length));
         }
 
         private static int IndexOf(byte[] haystack, byte[] needle)

@@ -480,7 +480,8 @@ namespace BellaVia.Storage
 
                 EntryFooter footer;
                 // Each session footer's checksum is recomputed from the blobs copied since the
-                // previous footer, and the hash restarts, so the chain stays valid in the journal.
+                // previous footer, and the hash restarts from that checksum, as when a stream is
+                // reopened for appending, so the chain stays valid in the journal.
                 if (ContainerConstants.SessionFooterObjResType == header.ObjectResType)
                 {
                     SessionFooter sFooter;
@@ -489,6 +490,7 @@ namespace BellaVia.Storage
                     var updatedSFooter = new SessionFooter(
                         sFooter.DataSourceID, csWriteStream.StopHash(), sFooter.ProcessInfo);
                     csWriteStream.StartHash();
+                    csWriteStream.Write(updatedSFooter.Checksum, 0, updatedSFooter.Checksum.Length);
 
                     doWriteBlob = delegate(HashableBinaryWriter localWriter)
                     {
