@@ -29,6 +29,6 @@ namespace BellaVia.Data.Access.StorageManagement
 		/// <summary>
 		/// Checks if Method with GUID is present.
 		/// </summary>
-		void HasMethod(bool guid);
+		bool HasMethod(Guid guid);
 	}
 }
