@@ -1,10 +1,10 @@
 namespace BellaVia.Data.Access.StorageManagement
 {
     /// <summary>
-    /// The Create method returns the same factory-factory type, not an IStorageUnitFactory.
+    /// Creates the storage unit factory.
     /// </summary>
     public interface IStorageUnitFactoryFactory
     {
-        IStorageUnitFactoryFactory Create();
+        IStorageUnitFactory Create();
     }
 }
