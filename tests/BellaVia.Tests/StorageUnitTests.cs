@@ -97,6 +97,15 @@ namespace BellaVia.Tests
                     Assert.Equal(SandboxType.RawData, info.Type);
                     Assert.Throws<InvalidOperationException>(() => new ExperimentDescriptionFactory(m_Factory.MetadataFactory).GetInterface(unit));
                 }
+                using (IStorageUnit created = m_Factory.StorageUnitFactory.CreateOldFileSystem(dir.Path, "Old.d"))
+                {
+                    // With no data files yet the peak sandbox is listed with the type it opens as.
+                    ISandboxInfo peak = created.ListSandboxes()[1];
+                    using (ISandbox sandbox = created.OpenSandbox(peak.SandboxGuid, false))
+                    {
+                        Assert.Equal(sandbox.Info.Type, peak.Type);
+                    }
+                }
                 using (var empty = new TempDir())
                 {
                     Assert.False(m_Factory.StorageUnitFactory.CanOpen(empty.Path));
